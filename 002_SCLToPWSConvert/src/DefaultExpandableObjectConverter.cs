@@ -1,0 +1,17 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+
+namespace SCLToPWSConvert
+{
+class DefaultExpandableObjectConverter : ExpandableObjectConverter
+{
+    public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destType)
+    {
+        // For string targets the value is returned unchanged, not converted to text.
+        if (destType == typeof(string))
+            return value;
+        return base.ConvertTo(context, culture, value, destType);
+    }
+}
+}
