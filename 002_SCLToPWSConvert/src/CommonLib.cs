@@ -7,7 +7,7 @@ using System.Globalization;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
-using TriStateTreeView;
+using SIL.FieldWorks.Common.Controls;
 
 using IEC61850_SCL_1_4;
 using IEC61850_SCL_2_0;
