@@ -60,7 +60,7 @@ namespace SCLToPWSConvert
                     {
                         String info = String.Format("Undefined Context Name: {0}", strKey);
 
-                        Logger.instance().log(1, "ExecuteEvent", info);
+                        Logger.Logger.instance().log(1, "ExecuteEvent", info);
 
                     }
                 }
@@ -68,7 +68,7 @@ namespace SCLToPWSConvert
                 {
                     string Error = String.Format("Exception Context Name: {0} Message: {1}", strKey, e.Message);
 
-                    Logger.instance().log(1, "ExecuteEvent", Error);
+                    Logger.Logger.instance().log(1, "ExecuteEvent", Error);
                 }                
             }
             return isDataAlreadyExisted;
@@ -91,7 +91,7 @@ namespace SCLToPWSConvert
                 {
                     String info = String.Format("Undefined Context Name: {0}", strKey);
 
-                    Logger.instance().log(1, "ExecuteRequest", info);
+                    Logger.Logger.instance().log(1, "ExecuteRequest", info);
                 }
             }
             return ret;

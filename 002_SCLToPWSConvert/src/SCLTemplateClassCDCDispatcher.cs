@@ -2362,7 +2362,7 @@ namespace SCLToPWSConvert
                         {
                             // Logs the attribute that has no status layout. The conversion
                             // continues and returns true.
-                            string str = string.Format("CUSTOMMODEL Satatus Not Define - point: {0}", strAddress); Logger.instance().log(1, "ExecuteEventInstance", str);
+                            string str = string.Format("CUSTOMMODEL Satatus Not Define - point: {0}", strAddress); Logger.Logger.instance().log(1, "ExecuteEventInstance", str);
                         }
                         
                     }

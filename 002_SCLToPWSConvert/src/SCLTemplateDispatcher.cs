@@ -119,7 +119,7 @@ namespace SCLToPWSConvert
                     catch(Exception e)
                     {
                         string strLog = string.Format("Template CUSTOMMODEL Context Name: {0} Message: {1}", "CUSTOMMODEL", e.Message);
-                        Logger.instance().log(1, "ExecuteEventInstance", strLog);
+                        Logger.Logger.instance().log(1, "ExecuteEventInstance", strLog);
                     }
                 }
                 // The Hashtable indexer returns null for a missing key, so after the CUSTOMMODEL
@@ -135,13 +135,13 @@ namespace SCLToPWSConvert
                     else
                     {
                         string strLog = string.Format("Templete Undefined Context Name: {0}", strKey);
-                        Logger.instance().log(1, "ExecuteEvent", strLog);
+                        Logger.Logger.instance().log(1, "ExecuteEvent", strLog);
                     }
                 }
                 catch (Exception e)
                 {
                     string strLog = string.Format("Templete Exception Context Name: {0} Message: {1}", strKey, e.Message);
-                    Logger.instance().log(1, "ExecuteEvent", strLog);
+                    Logger.Logger.instance().log(1, "ExecuteEvent", strLog);
                     // An exception from a known handler is logged, and the method returns whatever
                     // result was set before the throw, which is false.
                     return bProcResult;
@@ -166,7 +166,7 @@ namespace SCLToPWSConvert
                 else
                 {
                     string strLog = string.Format("Templete Undefined Context Name: {0}", strKey);
-                    Logger.instance().log(1, "ExecuteRequest", strLog);
+                    Logger.Logger.instance().log(1, "ExecuteRequest", strLog);
                 }
             }
             return objResult;
