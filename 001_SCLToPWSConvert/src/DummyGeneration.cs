@@ -339,8 +339,8 @@ namespace SCLToPWSConvert
             {
                 if (e.Node.Tag is IEC61850_SCL_1_4.tDA)
                 {
-                    SCLToPWSConvert.IEC61850_SCL_1_4.tDA objectDA =
-                        (SCLToPWSConvert.IEC61850_SCL_1_4.tDA)(e.Node.Tag);
+                    IEC61850_SCL_1_4.tDA objectDA =
+                        (IEC61850_SCL_1_4.tDA)(e.Node.Tag);
 
                     // For Struct attributes, userValue is hidden before the object is wrapped in a
                     // DynamicPropertyManager and shown.
@@ -369,8 +369,8 @@ namespace SCLToPWSConvert
                 }
                 else if (e.Node.Tag is IEC61850_SCL_1_4.tBDA)
                 {
-                    SCLToPWSConvert.IEC61850_SCL_1_4.tBDA objectBDA =
-                        (SCLToPWSConvert.IEC61850_SCL_1_4.tBDA)(e.Node.Tag);
+                    IEC61850_SCL_1_4.tBDA objectBDA =
+                        (IEC61850_SCL_1_4.tBDA)(e.Node.Tag);
 
                     if (objectBDA.bType == "Struct")
                     {
@@ -412,8 +412,8 @@ namespace SCLToPWSConvert
             {
                 if (e.Node.Tag is IEC61850_SCL_2_0.tDA)
                 {
-                    SCLToPWSConvert.IEC61850_SCL_2_0.tDA objectDA =
-                        (SCLToPWSConvert.IEC61850_SCL_2_0.tDA)(e.Node.Tag);
+                    IEC61850_SCL_2_0.tDA objectDA =
+                        (IEC61850_SCL_2_0.tDA)(e.Node.Tag);
 
                     if (objectDA.bType == "Struct")
                     {
@@ -440,8 +440,8 @@ namespace SCLToPWSConvert
                 }
                 else if (e.Node.Tag is IEC61850_SCL_2_0.tBDA)
                 {
-                    SCLToPWSConvert.IEC61850_SCL_2_0.tBDA objectBDA =
-                        (SCLToPWSConvert.IEC61850_SCL_2_0.tBDA)(e.Node.Tag);
+                    IEC61850_SCL_2_0.tBDA objectBDA =
+                        (IEC61850_SCL_2_0.tBDA)(e.Node.Tag);
 
                     if (objectBDA.bType == "Struct")
                     {

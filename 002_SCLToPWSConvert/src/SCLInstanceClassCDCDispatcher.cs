@@ -1758,7 +1758,7 @@ namespace SCLToPWSConvert
                                 // Every DOType whose id equals the SDO's type is handed back to
                                 // the dispatcher under its own CDC, so each phase is built by the
                                 // handler for its class, for example MV.
-                                foreach (var item2 in ((IEC61850_SCL_1_4.SCL_1_4Ed)SCLObject.Instance.getScl()).scl.DataTypeTemplates.DOType)
+                                foreach (var item2 in ((SCL_1_4Ed)SCLObject.Instance.getScl()).scl.DataTypeTemplates.DOType)
                                 {
                                     if (item2.id == da.type)
                                     {
@@ -1791,7 +1791,7 @@ namespace SCLToPWSConvert
                             IEC61850_SCL_2_0.tSDO da = (IEC61850_SCL_2_0.tSDO)item;
                             if (da != null)
                             {
-                                foreach (var item2 in ((IEC61850_SCL_2_0.SCL_2_0Ed)SCLObject.Instance.getScl()).scl.DataTypeTemplates.DOType)
+                                foreach (var item2 in ((SCL_2_0Ed)SCLObject.Instance.getScl()).scl.DataTypeTemplates.DOType)
                                 {
                                     if (item2.id == da.type)
                                     {
@@ -3434,13 +3434,13 @@ namespace SCLToPWSConvert
                             else
                             {
                                 string strMessage = String.Format("CUSTOMMODEL Satatus Not Define - point: {0}", keyName);
-                                Logger.instance().log(1, "ExecuteEventInstance", strMessage);
+                                Logger.Logger.instance().log(1, "ExecuteEventInstance", strMessage);
                             }
                         }
                         else
                         {
                             string strMessage = String.Format("CUSTOMMODEL Satatus Not Define - point: {0}", keyName);
-                            Logger.instance().log(1, "ExecuteEventInstance", strMessage);
+                            Logger.Logger.instance().log(1, "ExecuteEventInstance", strMessage);
                         }
 
 

@@ -9,6 +9,8 @@ namespace SCLToPWSConvert
 {
     class SCL_2_0Ed : IEC61850SCLInterface
     {
+        // The field separator of the rows written for the workbook.
+        private const char Separate = ';';
         public IEC61850_SCL_2_0.SCL scl;
         public SCL_2_0Ed()
         {
@@ -48,7 +50,7 @@ namespace SCLToPWSConvert
             catch (Exception ex)
             {
                 string s = ex.Message;
-                Logger.instance().log(0, "ReadSCLSettingData", s);
+                Logger.Logger.instance().log(0, "ReadSCLSettingData", s);
             }
         }
         
