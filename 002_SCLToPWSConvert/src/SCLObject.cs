@@ -154,12 +154,12 @@ namespace SCLToPWSConvert
 		public string excelPathName()
 		{
 			string path = Application.ExecutablePath;
-			// Keeping the trailing backslash lets the file name be appended directly. Example: exe
+			// Keeping the trailing separator lets the file name be appended directly. Example: exe
 			// C:\app\conv.exe and file D:\data\sub1.scd give folder c:\app\sub1, created if
 			// missing, then c:\app\sub1\sub1.xls.
-			int len = path.LastIndexOf("\\");
+			int len = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 			path = path.Substring(0, len + 1);
-			int len2 = m_fileFullPath.LastIndexOf("\\");
+			int len2 = m_fileFullPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 			path = path + m_fileFullPath.Substring(len2 + 1, m_fileFullPath.Length - (len2 + 1));
 			path = path.ToLower().Replace(".scd", "");
 			path = path.ToLower().Replace(".sed", "");
@@ -173,7 +173,7 @@ namespace SCLToPWSConvert
 				folder.Create();
 			}
 
-			// Substring from len2 keeps the leading backslash, so it joins the new folder and the
+			// Substring from len2 keeps the leading separator, so it joins the new folder and the
 			// file name.
 			path = path + m_fileFullPath.Substring(len2, m_fileFullPath.Length - (len2));
 			if (path.IndexOf(".scd") != -1)
@@ -258,12 +258,12 @@ namespace SCLToPWSConvert
 		public string getOutputFolderPath()
 		{
 			string path = Application.ExecutablePath;
-			int len = path.LastIndexOf("\\");
+			int len = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 			path = path.Substring(0, len + 1);
 			// Reads the path stored on the edition, which writeSCL sets, not m_fileFullPath. The
 			// result matches the folder excelPathName creates for the same file.
 			string filePath = m_SCLItems[m_currentVersion].m_filePath;
-			int len2 = filePath.LastIndexOf("\\") + 1;
+			int len2 = filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1;
 			return (path + filePath.Substring(len2, filePath.Length- len2)).ToLower().Replace(".scd", "")
 								.ToLower().Replace(".sed", "")
 								.ToLower().Replace(".ssd", "")

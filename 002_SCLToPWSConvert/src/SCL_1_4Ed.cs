@@ -1646,10 +1646,10 @@ namespace SCLToPWSConvert
         private string ICDPathName(string name, string sclPath)
         {
             string file = System.Windows.Forms.Application.ExecutablePath;
-            int index = file.LastIndexOf("\\");
+            int index = file.LastIndexOf(Path.DirectorySeparatorChar);
             file = file.Substring(0, index + 1);
 
-            int startPath = sclPath.LastIndexOf("\\") + 1;
+            int startPath = sclPath.LastIndexOf(Path.DirectorySeparatorChar) + 1;
             file += sclPath.Substring(startPath, sclPath.Length - startPath);
 
             file = file.ToLower().Replace(".scd", "");
@@ -1662,7 +1662,7 @@ namespace SCLToPWSConvert
             DirectoryInfo directory = new DirectoryInfo(file);
             if (!directory.Exists) directory.Create();
 
-            file = string.Format("{0}\\{1}{2}", file, name, ".icd");
+            file = string.Format("{0}{3}{1}{2}", file, name, ".icd", Path.DirectorySeparatorChar);
 
             return file;
         }

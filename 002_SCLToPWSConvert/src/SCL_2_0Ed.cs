@@ -1181,10 +1181,10 @@ namespace SCLToPWSConvert
         string ICDPathName(string name, string sclPath)
         {
             string fileDir = Application.ExecutablePath;
-            int index = fileDir.LastIndexOf(@"\");
+            int index = fileDir.LastIndexOf(Path.DirectorySeparatorChar);
             fileDir = fileDir.Substring(0,index+1);
 
-            int sclIndex = sclPath.LastIndexOf(@"\") + 1;
+            int sclIndex = sclPath.LastIndexOf(Path.DirectorySeparatorChar) + 1;
 
             fileDir += sclPath.Substring(sclIndex,sclPath.Length-sclIndex);
 
@@ -1204,7 +1204,7 @@ namespace SCLToPWSConvert
             if (!di.Exists)
                 di.Create();
 
-            fileDir = string.Format("{0}\\{1}{2}", fileDir, name,".icd");
+            fileDir = string.Format("{0}{3}{1}{2}", fileDir, name,".icd", Path.DirectorySeparatorChar);
 
             return fileDir;
         }
