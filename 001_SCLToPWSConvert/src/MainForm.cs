@@ -44,7 +44,6 @@ namespace SCLToPWSConvert
                 this.viewMenu.DropDownItems.Add(item);
                 panel.Show();
             }
-            this.LayoutMdi(MdiLayout.TileVertical);
             this.viewMenuStatusUpdate();
         }
 
@@ -72,6 +71,7 @@ namespace SCLToPWSConvert
             this.Name = "MainForm";
             this.Text = "SCLToPWSConvert";
             this.FormClosing += new FormClosingEventHandler(this.MainForm_FormClosing);
+            this.Shown += delegate (object sender, EventArgs e) { this.LayoutMdi(MdiLayout.TileVertical); this.viewMenuStatusUpdate(); };
         }
 
         /// <summary>
@@ -188,15 +188,9 @@ namespace SCLToPWSConvert
 
         private void ViewItem_Click(object sender, EventArgs e)
         {
-            DockContent panel = (DockContent)((ToolStripMenuItem)sender).Tag;
-            if (panel.Visible)
-            {
-                panel.Hide();
-            }
-            else
-            {
-                panel.Show();
-            }
+            // Without a DockPanel, DockContent.Hide does nothing: the panel is hidden as a form.
+            Form panel = (Form)((ToolStripMenuItem)sender).Tag;
+            panel.Visible = !panel.Visible;
             this.viewMenuStatusUpdate();
         }
 
@@ -219,7 +213,7 @@ namespace SCLToPWSConvert
             if (e.CloseReason == CloseReason.UserClosing && panel.HideOnClose)
             {
                 e.Cancel = true;
-                panel.Hide();
+                panel.Visible = false;
                 this.viewMenuStatusUpdate();
             }
         }

@@ -175,13 +175,13 @@ namespace SCLToPWSConvert
             }
 
             {
-                // Class CDC used to handle analogy data(including data APC).
+                // Class CDC used to handle analogy data (SAV), and APC set points.
                 SCLInstanceClassCDCDispatcher.CDC_SAV tmp = new SCLInstanceClassCDCDispatcher.CDC_SAV();
 
                 m_dispatcherItems.Add("SAV", tmp);
 
                 SCLInstanceClassCDCDispatcher.CDC_APC tmp1 = new SCLInstanceClassCDCDispatcher.CDC_APC();
-                m_dispatcherItems.Add("APC", tmp);
+                m_dispatcherItems.Add("APC", tmp1);
             }
         }
 
