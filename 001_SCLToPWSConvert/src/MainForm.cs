@@ -199,7 +199,12 @@ namespace SCLToPWSConvert
             LanguageManager.SetLanguage(Languages.GetLanguageCulture(((ToolStripMenuItem)sender).Text));
             this.validation.setCurrentUICulture();
             this.generation.setCurrentUICulture();
-            this.xml.setLangsTexts();
+            // The "*" on the XML panel's caption is its only mark of unsaved text, and
+            // setLangsTexts would drop it.
+            if (!this.xml.IsModified())
+            {
+                this.xml.setLangsTexts();
+            }
             this.validation.setLangsTexts();
             this.generation.setLangsTexts();
         }
