@@ -44,7 +44,6 @@ namespace SCLToPWSConvert
                 this.viewMenu.DropDownItems.Add(item);
                 panel.Show();
             }
-            this.viewMenuStatusUpdate();
         }
 
         private void InitializeComponent()
