@@ -73,7 +73,7 @@ namespace SCLToPWSConvert.Tests
             Assert.Equal("IED1LD0/XCBR1.Pos", lln0.Nodes[0].Nodes["DS1"].Nodes[0].Text);
             Assert.Equal("RC1", lln0.Nodes[1].Nodes[0].Text);
             Assert.Equal("Pos", ld.Nodes[1].Nodes[2].Text);
-            Assert.Equal(new[] { "TotW", "SptW" }, ld.Nodes[2].Nodes.Cast<TreeNode>().Skip(2).Select(n => n.Text));
+            Assert.Equal(new[] { "TotW", "SptW", "A" }, ld.Nodes[2].Nodes.Cast<TreeNode>().Skip(2).Select(n => n.Text));
             Assert.Equal("f", Node(ld.Nodes[2].Nodes[2], "mag", "f").Text);
 
             Assert.Equal("direct-with-normal-security", ((tDA)Node(lln0.Nodes[3], "ctlModel").Tag).userValue);
@@ -99,6 +99,8 @@ namespace SCLToPWSConvert.Tests
             Assert.Null(TestSupport.Edit(Node(ld1, "XCBR1", "Pos", "stVal"), "on"));            // new DAI in an existing DOI
             Assert.Null(TestSupport.Edit(Node(ld1, "MMXU1", "TotW", "mag", "f"), "12.5"));      // new SDI/DAI in an existing DOI
             Assert.Null(TestSupport.Edit(Node(ld2, "XCBR1", "Pos", "d"), "Feeder breaker"));    // new DOI in an LN without DOIs
+            Assert.Null(TestSupport.Edit(Node(ld1, "MMXU1", "A", "phsA", "cVal", "mag", "f"), "7.5")); // new DOI, SDIs under an SDO
+            Assert.Null(TestSupport.Edit(Node(ld1, "MMXU1", "A", "phsB", "db"), "100"));        // new DAI in an SDO's new SDI
             SCLObject.Instance.DoSave();
 
             SCL scl = Load(path);
@@ -108,13 +110,16 @@ namespace SCLToPWSConvert.Tests
             Assert.Equal(2, pos.Items.Length);
             Assert.Equal("Main breaker", Val(pos.Items, "d"));
             Assert.Equal("on", Val(pos.Items, "stVal"));
-            tDOI totW = ied1Lns[1].DOI.Single();
+            tDOI totW = ied1Lns[1].DOI.Single(d => d.name == "TotW");
             Assert.Equal("500", Val(totW.Items, "db"));
             Assert.Equal("12.5", Val(totW.Items, "mag", "f"));
             tDOI pos2 = scl.IED[1].AccessPoint[0].Items.Cast<tServer>().First().LDevice[0].LN[0].DOI.Single();
             Assert.Equal("Pos", pos2.name);
             Assert.Equal("Feeder breaker", Val(pos2.Items, "d"));
             Assert.Null(scl.IED[1].AccessPoint[0].Items.Cast<tServer>().First().LDevice[0].LN0.DOI);
+            TreeNode mmxu = Node(SCLObject.Instance.iedTreeView()[0], "AP1", "Server", "IED1LD0", "MMXU1");
+            Assert.Equal("7.5", ((tBDA)Node(mmxu, "A", "phsA", "cVal", "mag", "f").Tag).userValue);
+            Assert.Equal("100", ((tDA)Node(mmxu, "A", "phsB", "db").Tag).userValue);
 
             XDocument saved = XDocument.Load(path);
             Assert.Equal("kept element", (string)saved.Root.Element(Scl + "Private"));

@@ -105,6 +105,9 @@ namespace SCLToPWSConvert.Tests
             Assert.Null(TestSupport.Edit(ld.Nodes[0].Nodes[3].Nodes["stVal"], "blocked"));
             Assert.Null(TestSupport.Edit(ld.Nodes[2].Nodes["SptW"].Nodes["ctlModel"], "direct-with-normal-security"));
             Assert.Null(TestSupport.Edit(ld.Nodes[2].Nodes["TotW"].Nodes["mag"].Nodes["f"], "12.5"));
+            // A new DOI with SDIs under an SDO, then a new DAI in an SDO's new SDI.
+            Assert.Null(TestSupport.Edit(ld.Nodes[2].Nodes["A"].Nodes["phsA"].Nodes["cVal"].Nodes["mag"].Nodes["f"], "7.5"));
+            Assert.Null(TestSupport.Edit(ld.Nodes[2].Nodes["A"].Nodes["phsB"].Nodes["db"], "100"));
             SCLObject.Instance.DoSave();
 
             ld = LDevice(Load(path)[0]);
@@ -116,6 +119,8 @@ namespace SCLToPWSConvert.Tests
             TreeNode totW = ld.Nodes[2].Nodes["TotW"];
             Assert.Equal("12.5", UserValue(totW.Nodes["mag"].Nodes["f"]));
             Assert.Equal("500", UserValue(totW.Nodes["db"]));
+            Assert.Equal("7.5", UserValue(ld.Nodes[2].Nodes["A"].Nodes["phsA"].Nodes["cVal"].Nodes["mag"].Nodes["f"]));
+            Assert.Equal("100", UserValue(ld.Nodes[2].Nodes["A"].Nodes["phsB"].Nodes["db"]));
         }
 
         [Fact]

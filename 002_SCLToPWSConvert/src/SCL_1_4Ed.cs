@@ -2103,16 +2103,15 @@ namespace SCLToPWSConvert
 
         /// <summary>
         /// Appends tempObject as an SDI to the Items of a DOI or SDI. Arrays cannot grow in place,
-        /// so the items are copied into a new array one longer. Items must not be null here,
-        /// because its Length is read.
+        /// so the items are copied into a new array one longer. A null Items counts as empty.
         /// </summary>
         private void createObject(object orgObject, object tempObject)
         {
             if (orgObject is tDOI)
             {
-                tUnNaming[] sDais = ((tDOI)orgObject).Items;
+                tUnNaming[] sDais = ((tDOI)orgObject).Items ?? new tUnNaming[0];
 
-                ((tDOI)orgObject).Items = new tUnNaming[((tDOI)orgObject).Items.Length + 1];
+                ((tDOI)orgObject).Items = new tUnNaming[sDais.Length + 1];
 
                 for (int count = 0; count < sDais.Length; count++)
                 {
@@ -2122,9 +2121,9 @@ namespace SCLToPWSConvert
             }
             else if (orgObject is tSDI)
             {
-                tUnNaming[] sDais = ((tSDI)orgObject).Items;
+                tUnNaming[] sDais = ((tSDI)orgObject).Items ?? new tUnNaming[0];
 
-                ((tSDI)orgObject).Items = new tUnNaming[((tSDI)orgObject).Items.Length + 1];
+                ((tSDI)orgObject).Items = new tUnNaming[sDais.Length + 1];
                 for (int count = 0; count < sDais.Length; count++)
                 {
                     ((tSDI)orgObject).Items[count] = sDais[count];
@@ -2177,8 +2176,7 @@ namespace SCLToPWSConvert
 
 
         /// <summary>
-        /// Appends a DAI to a DOI, creating Items when it is null, or appends it to an SDI, whose
-        /// Items must already exist.
+        /// Appends a DAI to a DOI or an SDI, creating Items when it is null.
         /// </summary>
         private void CreateItemDAI(tDAI _dai, ref object obj)
         {
@@ -2209,8 +2207,8 @@ namespace SCLToPWSConvert
                 tSDI tsides = (tSDI)obj;
                 tDAI tTdai = new tDAI();
 
-                tUnNaming[] sItems = tsides.Items;
-                tsides.Items = new tUnNaming[tsides.Items.Length + 1];
+                tUnNaming[] sItems = tsides.Items ?? new tUnNaming[0];
+                tsides.Items = new tUnNaming[sItems.Length + 1];
                 for (int count = 0; count < sItems.Length; count++)
                 {
                     tsides.Items[count] = sItems[count];

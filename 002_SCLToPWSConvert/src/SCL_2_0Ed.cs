@@ -2109,15 +2109,15 @@ namespace SCLToPWSConvert
             return true;
         }
         /// <summary>
-        /// Appends tempObject to Items by copying into an array one longer. Items must be non-null,
-        /// because Length is read before the copy.
+        /// Appends tempObject to Items by copying into an array one longer. A null Items counts as
+        /// empty.
         /// </summary>
         private void createObject(object orgObject, object tempObject)
         {
             if (orgObject is IEC61850_SCL_2_0.tDOI)
             {
-                IEC61850_SCL_2_0.tUnNaming[] tempItems = ((IEC61850_SCL_2_0.tDOI)orgObject).Items;
-                ((IEC61850_SCL_2_0.tDOI)orgObject).Items = new IEC61850_SCL_2_0.tUnNaming[((IEC61850_SCL_2_0.tDOI)orgObject).Items.Length + 1];
+                IEC61850_SCL_2_0.tUnNaming[] tempItems = ((IEC61850_SCL_2_0.tDOI)orgObject).Items ?? new IEC61850_SCL_2_0.tUnNaming[0];
+                ((IEC61850_SCL_2_0.tDOI)orgObject).Items = new IEC61850_SCL_2_0.tUnNaming[tempItems.Length + 1];
                 for (int i = 0; i < tempItems.Length; i++)
                 {
                     ((IEC61850_SCL_2_0.tDOI)orgObject).Items[i] = tempItems[i];
@@ -2126,8 +2126,8 @@ namespace SCLToPWSConvert
             }
             else if (orgObject is IEC61850_SCL_2_0.tSDI)
             {
-                IEC61850_SCL_2_0.tUnNaming[] tempItems = ((IEC61850_SCL_2_0.tSDI)orgObject).Items;
-                ((IEC61850_SCL_2_0.tSDI)orgObject).Items = new IEC61850_SCL_2_0.tUnNaming[((IEC61850_SCL_2_0.tSDI)orgObject).Items.Length + 1];
+                IEC61850_SCL_2_0.tUnNaming[] tempItems = ((IEC61850_SCL_2_0.tSDI)orgObject).Items ?? new IEC61850_SCL_2_0.tUnNaming[0];
+                ((IEC61850_SCL_2_0.tSDI)orgObject).Items = new IEC61850_SCL_2_0.tUnNaming[tempItems.Length + 1];
                 for (int i = 0; i < tempItems.Length; i++)
                 {
                     ((IEC61850_SCL_2_0.tSDI)orgObject).Items[i] = tempItems[i];
@@ -2137,7 +2137,7 @@ namespace SCLToPWSConvert
         }
         /// <summary>
         /// Appends the DAI to a DOI or SDI. A DOI with null Items gets a new single-element array,
-        /// but an SDI's Items must already exist.
+        /// and an SDI's null Items counts as empty.
         /// </summary>
         private void CreateItemDAI(IEC61850_SCL_2_0.tDAI _dai, ref object obj)
         {
@@ -2165,8 +2165,8 @@ namespace SCLToPWSConvert
             {
                 IEC61850_SCL_2_0.tSDI sdi = (IEC61850_SCL_2_0.tSDI)obj;
                 
-                IEC61850_SCL_2_0.tUnNaming[] tDATemp = sdi.Items;
-                sdi.Items = new IEC61850_SCL_2_0.tUnNaming[sdi.Items.Length + 1];
+                IEC61850_SCL_2_0.tUnNaming[] tDATemp = sdi.Items ?? new IEC61850_SCL_2_0.tUnNaming[0];
+                sdi.Items = new IEC61850_SCL_2_0.tUnNaming[tDATemp.Length + 1];
                 for (int itemIndex = 0; itemIndex < tDATemp.Length; itemIndex++)
                 {
                     sdi.Items[itemIndex] = tDATemp[itemIndex];
