@@ -199,6 +199,36 @@ namespace IEC61850_SCL_2_0
 
     [Serializable]
     [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    // One derived type per P type, so that a P written with xsi:type (as the SCL schema allows) is read.
+    [XmlInclude(typeof(tP_IP))]
+    [XmlInclude(typeof(tP_IP_SUBNET))]
+    [XmlInclude(typeof(tP_IP_GATEWAY))]
+    [XmlInclude(typeof(tP_OSI_NSAP))]
+    [XmlInclude(typeof(tP_OSI_TSEL))]
+    [XmlInclude(typeof(tP_OSI_SSEL))]
+    [XmlInclude(typeof(tP_OSI_PSEL))]
+    [XmlInclude(typeof(tP_OSI_AP_Title))]
+    [XmlInclude(typeof(tP_OSI_AP_Invoke))]
+    [XmlInclude(typeof(tP_OSI_AE_Qualifier))]
+    [XmlInclude(typeof(tP_OSI_AE_Invoke))]
+    [XmlInclude(typeof(tP_MAC_Address))]
+    [XmlInclude(typeof(tP_APPID))]
+    [XmlInclude(typeof(tP_VLAN_PRIORITY))]
+    [XmlInclude(typeof(tP_VLAN_ID))]
+    [XmlInclude(typeof(tP_SNTP_Port))]
+    [XmlInclude(typeof(tP_MMS_Port))]
+    [XmlInclude(typeof(tP_DNSName))]
+    [XmlInclude(typeof(tP_UDP_Port))]
+    [XmlInclude(typeof(tP_TCP_Port))]
+    [XmlInclude(typeof(tP_C37_118_IP_Port))]
+    [XmlInclude(typeof(tP_IPv6))]
+    [XmlInclude(typeof(tP_IPv6_SUBNET))]
+    [XmlInclude(typeof(tP_IPv6_GATEWAY))]
+    [XmlInclude(typeof(tP_IPv6FlowLabel))]
+    [XmlInclude(typeof(tP_IPv6ClassOfTraffic))]
+    [XmlInclude(typeof(tP_IP_ClassOfTraffic))]
+    [XmlInclude(typeof(tP_IP_IGMPv3Src))]
+    [XmlInclude(typeof(tP_IPv6_IGMPv3Src))]
     public class tP
     {
         [XmlAnyElement]
@@ -213,11 +243,135 @@ namespace IEC61850_SCL_2_0
         [XmlText]
         public string Value { get; set; }
 
+        // The serializer hands xsi:type over with the unknown attributes, and writes it again
+        // itself for a derived type: it is dropped here, so a save writes it once.
         [XmlAnyAttribute]
         [Browsable(false)]
-        [field: NonSerialized]
-        public XmlAttribute[] AnyAttr { get; set; }
+        public XmlAttribute[] AnyAttr
+        {
+            get { return anyAttr; }
+            set { anyAttr = value == null ? null : Array.FindAll(value, a => a.LocalName != "type" || a.NamespaceURI != "http://www.w3.org/2001/XMLSchema-instance"); }
+        }
+
+        [NonSerialized]
+        private XmlAttribute[] anyAttr;
     }
+
+    [Serializable]
+    [XmlType("tP_IP", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IP : tP { }
+
+    [Serializable]
+    [XmlType("tP_IP-SUBNET", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IP_SUBNET : tP { }
+
+    [Serializable]
+    [XmlType("tP_IP-GATEWAY", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IP_GATEWAY : tP { }
+
+    [Serializable]
+    [XmlType("tP_OSI-NSAP", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_OSI_NSAP : tP { }
+
+    [Serializable]
+    [XmlType("tP_OSI-TSEL", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_OSI_TSEL : tP { }
+
+    [Serializable]
+    [XmlType("tP_OSI-SSEL", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_OSI_SSEL : tP { }
+
+    [Serializable]
+    [XmlType("tP_OSI-PSEL", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_OSI_PSEL : tP { }
+
+    [Serializable]
+    [XmlType("tP_OSI-AP-Title", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_OSI_AP_Title : tP { }
+
+    [Serializable]
+    [XmlType("tP_OSI-AP-Invoke", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_OSI_AP_Invoke : tP { }
+
+    [Serializable]
+    [XmlType("tP_OSI-AE-Qualifier", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_OSI_AE_Qualifier : tP { }
+
+    [Serializable]
+    [XmlType("tP_OSI-AE-Invoke", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_OSI_AE_Invoke : tP { }
+
+    [Serializable]
+    [XmlType("tP_MAC-Address", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_MAC_Address : tP { }
+
+    [Serializable]
+    [XmlType("tP_APPID", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_APPID : tP { }
+
+    [Serializable]
+    [XmlType("tP_VLAN-PRIORITY", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_VLAN_PRIORITY : tP { }
+
+    [Serializable]
+    [XmlType("tP_VLAN-ID", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_VLAN_ID : tP { }
+
+    [Serializable]
+    [XmlType("tP_SNTP-Port", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_SNTP_Port : tP { }
+
+    [Serializable]
+    [XmlType("tP_MMS-Port", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_MMS_Port : tP { }
+
+    [Serializable]
+    [XmlType("tP_DNSName", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_DNSName : tP { }
+
+    [Serializable]
+    [XmlType("tP_UDP-Port", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_UDP_Port : tP { }
+
+    [Serializable]
+    [XmlType("tP_TCP-Port", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_TCP_Port : tP { }
+
+    [Serializable]
+    [XmlType("tP_C37-118-IP-Port", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_C37_118_IP_Port : tP { }
+
+    [Serializable]
+    [XmlType("tP_IPv6", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IPv6 : tP { }
+
+    [Serializable]
+    [XmlType("tP_IPv6-SUBNET", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IPv6_SUBNET : tP { }
+
+    [Serializable]
+    [XmlType("tP_IPv6-GATEWAY", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IPv6_GATEWAY : tP { }
+
+    [Serializable]
+    [XmlType("tP_IPv6FlowLabel", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IPv6FlowLabel : tP { }
+
+    [Serializable]
+    [XmlType("tP_IPv6ClassOfTraffic", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IPv6ClassOfTraffic : tP { }
+
+    [Serializable]
+    [XmlType("tP_IP-ClassOfTraffic", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IP_ClassOfTraffic : tP { }
+
+    [Serializable]
+    [XmlType("tP_IP-IGMPv3Src", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IP_IGMPv3Src : tP { }
+
+    [Serializable]
+    [XmlType("tP_IPv6-IGMPv3Src", Namespace = "http://www.iec.ch/61850/2003/SCL")]
+    public class tP_IPv6_IGMPv3Src : tP { }
 
     [Serializable]
     [XmlType(Namespace = "http://www.iec.ch/61850/2003/SCL")]
