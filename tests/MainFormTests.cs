@@ -186,12 +186,13 @@ namespace SCLToPWSConvert.Tests
                     Assert.True(panel.Visible && item.Checked, item.Text);
                 }
 
-                form.generation.Close();
-                Assert.False(form.generation.IsDisposed || form.generation.Visible);
-                ToolStripMenuItem generationItem = form.viewMenu.DropDownItems.Cast<ToolStripMenuItem>().Single(i => i.Tag == form.generation);
-                Assert.False(generationItem.Checked);
-                generationItem.PerformClick();
-                Assert.True(form.generation.Visible && generationItem.Checked);
+                // DummyOutput, unlike the other panels, does not set HideOnClose.
+                form.output.Close();
+                Assert.False(form.output.IsDisposed || form.output.Visible);
+                ToolStripMenuItem outputItem = form.viewMenu.DropDownItems.Cast<ToolStripMenuItem>().Single(i => i.Tag == form.output);
+                Assert.False(outputItem.Checked);
+                outputItem.PerformClick();
+                Assert.True(form.output.Visible && outputItem.Checked);
 
                 // Unsaved XML text stays marked across the switch, so a later Save still writes it.
                 form.xml.XMLEditorControl().Document.TextContent += " ";

@@ -209,12 +209,12 @@ namespace SCLToPWSConvert
         }
 
         /// <summary>
-        /// A panel's close box only hides it (HideOnClose), so the View menu can show it again.
+        /// A panel's close box only hides it, HideOnClose or not, so the View menu can show it again.
         /// </summary>
         private void Panel_FormClosing(object sender, FormClosingEventArgs e)
         {
             DockContent panel = (DockContent)sender;
-            if (e.CloseReason == CloseReason.UserClosing && panel.HideOnClose)
+            if (e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;
                 panel.Visible = false;
