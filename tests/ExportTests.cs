@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using SCLToPWSConvert;
 using Xunit;
@@ -14,10 +15,17 @@ namespace SCLToPWSConvert.Tests
     {
         private const string Ss = "urn:schemas-microsoft-com:office:spreadsheet";
 
-        // Loads the file and checks its whole tree, as MainForm and GenerationExcel do.
-        private static DummyGeneration Load(string file, SCLObject.Version edition)
+        // Loads the file, after replacing each text edits[i] with edits[i + 1] in it, and checks
+        // its whole tree, as MainForm and GenerationExcel do.
+        private static DummyGeneration Load(string path, SCLObject.Version edition, params string[] edits)
         {
-            SCLObject.Instance.filePath = TestSupport.Copy(file);
+            for (int i = 0; i < edits.Length; i += 2)
+            {
+                string text = File.ReadAllText(path);
+                Assert.Contains(edits[i], text);
+                File.WriteAllText(path, text.Replace(edits[i], edits[i + 1]));
+            }
+            SCLObject.Instance.filePath = path;
             SCLObject.Instance.readSCLData(edition);
             DummyGeneration gen = new DummyGeneration();
             SCLObject.Instance.setTriStateTreeView(gen.ViewGeneration());
@@ -48,6 +56,12 @@ namespace SCLToPWSConvert.Tests
             return sheet.Skip(1).Single(r => r[0] == key)[Array.IndexOf(sheet[0], title)];
         }
 
+        // A list of rows as the workbook's sheet holds it: the titles, then the fields of each row.
+        private static List<string[]> Sheet(string[] titles, List<string> rows)
+        {
+            return new[] { titles }.Concat(rows.Where(r => r != null).Select(r => r.Split(';'))).ToList();
+        }
+
         private static string[] IcdContent(Type model, string path, out string[] lnTypes)
         {
             object scl;
@@ -71,7 +85,7 @@ namespace SCLToPWSConvert.Tests
         [InlineData("ed2.scd", SCLObject.Version.SCL_2_0, typeof(IEC61850_SCL_2_0.SCL), ",IED1LD0/LLN0$BR$RC1")]
         public void ExportWritesEverySheetWithHeaderRowsAndOneIcdPerIed(string file, SCLObject.Version edition, Type model, string fccb)
         {
-            DummyGeneration gen = Load(file, edition);
+            DummyGeneration gen = Load(TestSupport.Copy(file), edition);
             DataPointList points = new DataPointList();
             Assert.True(SCLObject.Instance.writeSCL(points));
             try
@@ -141,7 +155,7 @@ namespace SCLToPWSConvert.Tests
         [InlineData("ed2.scd", SCLObject.Version.SCL_2_0)]
         public void UncheckedIedGetsNoStatusRtuOrIedRows(string file, SCLObject.Version edition)
         {
-            DummyGeneration gen = Load(file, edition);
+            DummyGeneration gen = Load(TestSupport.Copy(file), edition);
             TreeNode ied2Node = gen.ViewGeneration().Nodes.Cast<TreeNode>().Single(n => n.Text == "IED2");
             gen.ViewGeneration().SetChecked(ied2Node, SIL.FieldWorks.Common.Controls.TriStateTreeView.CheckState.Unchecked);
             DataPointList points = new DataPointList();
@@ -153,6 +167,115 @@ namespace SCLToPWSConvert.Tests
                     Assert.DoesNotContain(list, row => row.StartsWith("IED2"));
                     Assert.Contains(list, row => row.StartsWith("IED1"));
                 }
+            }
+            finally
+            {
+                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
+            }
+        }
+
+        [Theory]
+        [InlineData("ed1.scd", SCLObject.Version.SCL_1_4)]
+        [InlineData("ed2.scd", SCLObject.Version.SCL_2_0)]
+        public void ElementsWithoutChildrenLeaveTheLaterOnesInTheTreeTheRowsAndTheIcdFiles(string file, SCLObject.Version edition)
+        {
+            // W0 has no access point, IED2's access point in W1 has no address, W2 comes last, and
+            // IED1 has an access point without a server before AP1.
+            DummyGeneration gen = Load(TestSupport.Copy(file), edition,
+                "<SubNetwork name=\"W1\" type=\"8-MMS\">", "<SubNetwork name=\"W0\" type=\"8-MMS\"/><SubNetwork name=\"W1\" type=\"8-MMS\">",
+                "</ConnectedAP>", "</ConnectedAP><ConnectedAP iedName=\"IED2\" apName=\"AP1\"/>",
+                "</SubNetwork>", "</SubNetwork><SubNetwork name=\"W2\" type=\"8-MMS\"/>",
+                "</Services>", "</Services><AccessPoint name=\"AP0\"/>");
+            TreeNode comm = gen.ViewGeneration().Nodes[1];
+            Assert.Equal(new[] { "W0", "W1", "W2" }, comm.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { 2, 0 }, comm.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Nodes["Address"].Nodes.Count));
+
+            DataPointList points = new DataPointList();
+            Assert.True(SCLObject.Instance.writeSCL(points));
+            try
+            {
+                Assert.Equal(new[] { "W0;", "W1;", "W2;" }, points.node_CommGroupList);
+                List<string[]> links = Sheet(TableHeaderDef.CommLinkTitle, points.node_CommList);
+                Assert.Equal(new[] { "192.168.0.11", "W1", "'00000009" },
+                    new[] { "IP Address", "Comm Link Group", "PSEL" }.Select(t => Cell(links, "IED1", t)));
+                // IED2 lacks what IED1 had, so it takes the defaults.
+                Assert.Equal(new[] { "127.0.0.1", "W1", "'00000001" },
+                    new[] { "IP Address", "Comm Link Group", "PSEL" }.Select(t => Cell(links, "IED2", t)));
+                Assert.Contains(points.node_StatusList, r => r.StartsWith("IED1LD0 XCBR1.Pos.stVal;"));
+
+                XNamespace ns = "http://www.iec.ch/61850/2003/SCL";
+                XElement subNetwork = XDocument.Load(Cell(Sheet(TableHeaderDef.IEDTitle, points.node_IEDList), "IED1", "ICD File"))
+                    .Root.Element(ns + "Communication").Element(ns + "SubNetwork");
+                Assert.Equal("W1", (string)subNetwork.Attribute("name"));
+                Assert.Equal("IED1", (string)subNetwork.Element(ns + "ConnectedAP").Attribute("iedName"));
+            }
+            finally
+            {
+                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
+            }
+        }
+
+        [Theory]
+        [InlineData("ed1.scd", SCLObject.Version.SCL_1_4)]
+        [InlineData("ed2.scd", SCLObject.Version.SCL_2_0)]
+        public void UnitsAndDeadbandReachTheAnalogRowPastAnSdiOfSeveralDaisAndADaiWithoutVal(string file, SCLObject.Version edition)
+        {
+            Load(TestSupport.Copy(file), edition, "<DOI name=\"TotW\">",
+                "<DOI name=\"TotW\"><SDI name=\"units\"><DAI name=\"SIUnit\"><Val>62</Val></DAI><DAI name=\"multiplier\"><Val>3</Val></DAI></SDI><DAI name=\"q\"/>");
+            DataPointList points = new DataPointList();
+            Assert.True(SCLObject.Instance.writeSCL(points));
+            try
+            {
+                List<string[]> analog = Sheet(TableHeaderDef.AnalogTitle, points.node_AnalogList);
+                Assert.Equal("69", Cell(analog, "IED1LD0 MMXU1.TotW.mag", "Unit"));
+                Assert.Equal("0.5", Cell(analog, "IED1LD0 MMXU1.TotW.mag", "Deadband"));
+            }
+            finally
+            {
+                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
+            }
+        }
+
+        [Fact]
+        public void ProfileRowsOfACustomEnumStatusAndASecurityCountKeepTheirColumns()
+        {
+            Load(TestSupport.Copy("ed1.scd"), SCLObject.Version.SCL_1_4,
+                "<DO name=\"Mod\" type=\"INC_Mod\"/>", "<DO name=\"Mod\" type=\"INC_Mod\"/><DO name=\"Cst\" type=\"XYZ_T\"/><DO name=\"Sec\" type=\"SEC_T\"/>",
+                "<DAType id=\"Vector_T\">", "<DOType id=\"XYZ_T\" cdc=\"XYZ\"><DA name=\"stVal\" fc=\"ST\" bType=\"Enum\" type=\"Mod\"/><DA name=\"q\" fc=\"ST\" bType=\"Quality\"/><DA name=\"t\" fc=\"ST\" bType=\"Timestamp\"/></DOType>"
+                + "<DOType id=\"SEC_T\" cdc=\"SEC\"><DA name=\"cnt\" fc=\"ST\" bType=\"INT32U\"/><DA name=\"t\" fc=\"ST\" bType=\"Timestamp\"/></DOType><DAType id=\"Vector_T\">");
+            DataPointList points = new DataPointList();
+            Assert.True(SCLObject.Instance.writeSCL(points));
+            try
+            {
+                List<string[]> status = Sheet(TableHeaderDef.StatusProfileTitle, points.node_StatusProfileList);
+                Assert.Equal("LLN0$ST$Cst$stVal", Cell(status, "IED1LD0 LLN0.Cst.stVal.", "Address"));
+                Assert.Equal("$Mod_Status", Cell(status, "IED1LD0 LLN0.Cst.stVal.", "Status Profile"));
+
+                List<string[]> analog = Sheet(TableHeaderDef.AnalogProfileTitle, points.node_AnalogProfileList);
+                string[] cnt = analog.Skip(1).Single(r => r[0].StartsWith("IED1LD0 LLN0.Sec"));
+                Assert.Equal("0", cnt[Array.IndexOf(analog[0], "Data Item Type")]);
+                Assert.Contains("$Sec$cnt", cnt[Array.IndexOf(analog[0], "Address")]);
+            }
+            finally
+            {
+                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
+            }
+        }
+
+        [Fact]
+        public void AnUpperCaseScdGivesAnXlsWorkbookThatHoldsAmpersandsAndLessThanSigns()
+        {
+            string copy = TestSupport.Copy("ed1.scd");
+            string path = Path.Combine(Path.GetDirectoryName(copy), "Up" + Guid.NewGuid().ToString("N") + ".SCD");
+            File.Move(copy, path);
+            DummyGeneration gen = Load(path, SCLObject.Version.SCL_1_4, "manufacturer=\"ACME\" configVersion=\"1.0\"", "manufacturer=\"A&amp;B &lt;1&gt;\" configVersion=\"1.0\"");
+            DataPointList points = new DataPointList();
+            Assert.True(SCLObject.Instance.writeSCL(points));
+            try
+            {
+                Assert.True(gen.IECParserExcelXML(points.dataPoints));
+                Assert.Equal(Path.GetFileNameWithoutExtension(path).ToLower() + ".xls", Path.GetFileName(SCLObject.Instance.excelPathName()));
+                Assert.Equal("A&B <1>", Cell(ReadWorkbook(SCLObject.Instance.excelPathName())["IED"], "IED1", "Manufacturer"));
             }
             finally
             {

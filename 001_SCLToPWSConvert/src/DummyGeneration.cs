@@ -211,10 +211,11 @@ namespace SCLToPWSConvert
                     // is written.
                     strExcelXml.Append("<tr>");
                     // Each ';' field becomes one cell, so "A;B;C" gives three cells in one row.
+                    // The text is escaped, so '&' and '<' from the file stay cell text.
                     foreach (string element in info.Split(';'))
                     {
                         strExcelXml.Append("<td>");
-                        strExcelXml.Append(element);
+                        strExcelXml.Append(System.Security.SecurityElement.Escape(element));
                         strExcelXml.Append("</td>");
                     }
 

@@ -26,11 +26,16 @@ namespace SCLToPWSConvert
         private TextEditorControl AddNewTextEditor(string title)
         {
             this.textEditorControl.IsReadOnly = false;
-            // Every document change marks the panel modified.
-            this.textEditorControl.Document.DocumentChanged += delegate (object sender, DocumentEventArgs e) {
-                this.SetModifiedFlag(this.textEditorControl, true);
-            };
+            // Every document change marks the panel modified. The handler is added once, however
+            // many files the panel opens.
+            this.textEditorControl.Document.DocumentChanged -= this.Document_DocumentChanged;
+            this.textEditorControl.Document.DocumentChanged += this.Document_DocumentChanged;
             return this.textEditorControl;
+        }
+
+        private void Document_DocumentChanged(object sender, DocumentEventArgs e)
+        {
+            this.SetModifiedFlag(this.textEditorControl, true);
         }
 
         public void clearDocument()
@@ -120,17 +125,13 @@ namespace SCLToPWSConvert
             {
                 try
                 {
-                    // Confirming the dialog returns true even when the document was unmodified and
-                    // nothing was written.
-                    if (this.IsModified(this.textEditorControl))
-                    {
-                        this.textEditorControl.SaveFile(this.saveFileDialog.FileName);
-                        // Replacing the caption already removes the "*".
-                        this.textEditorControl.Parent.Text = Path.GetFileName(this.textEditorControl.FileName);
-                        this.SetModifiedFlag(this.textEditorControl, false);
-                        // Highlighting is chosen again from the file extension.
-                        this.textEditorControl.Document.HighlightingStrategy = HighlightingStrategyFactory.CreateHighlightingStrategyForFile(this.textEditorControl.FileName);
-                    }
+                    // The document is written to the chosen file whether or not it was modified.
+                    this.textEditorControl.SaveFile(this.saveFileDialog.FileName);
+                    // Replacing the caption already removes the "*".
+                    this.textEditorControl.Parent.Text = Path.GetFileName(this.textEditorControl.FileName);
+                    this.SetModifiedFlag(this.textEditorControl, false);
+                    // Highlighting is chosen again from the file extension.
+                    this.textEditorControl.Document.HighlightingStrategy = HighlightingStrategyFactory.CreateHighlightingStrategyForFile(this.textEditorControl.FileName);
                     return true;
                 }
                 catch (Exception exception)

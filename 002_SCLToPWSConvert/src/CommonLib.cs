@@ -97,16 +97,16 @@ namespace SCLToPWSConvert
                     else if (getType == "IEC61850_SCL_1_4.tDAI")
                     {
                         IEC61850_SCL_1_4.tDAI dai = (IEC61850_SCL_1_4.tDAI)obj;
-                        if (dai != null)
+                        if (dai != null && dai.Val != null)
                         {
-                            // Only the first value is taken; a DAI with no Val throws, and the
-                            // catch below ends the whole scan silently.
+                            // Only the first value is taken; a DAI with no Val is skipped.
                             IEC61850_SCL_1_4.tVal val = dai.Val[0];
                             if (preObj != null)
                             {
                                 // Several DAIs under one SDI share its name as the key, so the
-                                // second Add throws and ends the scan.
-                                dic.Add(((IEC61850_SCL_1_4.tSDI)preObj).name, val.Value.ToString());
+                                // first one is kept.
+                                if (!dic.ContainsKey(((IEC61850_SCL_1_4.tSDI)preObj).name))
+                                    dic.Add(((IEC61850_SCL_1_4.tSDI)preObj).name, val.Value.ToString());
                             }
                             else
                             {
@@ -126,12 +126,13 @@ namespace SCLToPWSConvert
                     else if (getType == "IEC61850_SCL_2_0.tDAI")
                     {
                         IEC61850_SCL_2_0.tDAI dai = (IEC61850_SCL_2_0.tDAI)obj;
-                        if (dai != null)
+                        if (dai != null && dai.Val != null)
                         {
                             IEC61850_SCL_2_0.tVal val = dai.Val[0];
                             if (preObj != null)
                             {
-                                dic.Add(((IEC61850_SCL_2_0.tSDI)preObj).name, val.Value.ToString());
+                                if (!dic.ContainsKey(((IEC61850_SCL_2_0.tSDI)preObj).name))
+                                    dic.Add(((IEC61850_SCL_2_0.tSDI)preObj).name, val.Value.ToString());
                             }
                             else
                             {

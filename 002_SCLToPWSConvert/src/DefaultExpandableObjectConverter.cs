@@ -8,9 +8,9 @@ class DefaultExpandableObjectConverter : ExpandableObjectConverter
 {
     public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destType)
     {
-        // For string targets the value is returned unchanged, not converted to text.
+        // For string targets the value is returned as its own text.
         if (destType == typeof(string))
-            return value;
+            return Convert.ToString(value, culture);
         return base.ConvertTo(context, culture, value, destType);
     }
 }

@@ -848,8 +848,9 @@ namespace SCLToPWSConvert
                         strTemp += ";";
                         strTemp += keyName;
                         strTemp += ";";
-                        CommonDef.DummyTap(8, ref strTemp);
-                        strTemp = dataNamesList[i];
+                        // The configurable flag repeats its address as the command address.
+                        CommonDef.DummyTap(7, ref strTemp);
+                        strTemp += keyName;
                         CommonDef.DummyTap(11, ref strTemp);
                         strTemp += getBasicTypeToPWSType(keyType);
                         CommonDef.DummyTap(3, ref strTemp);

@@ -174,8 +174,8 @@ namespace SCLToPWSConvert
 			}
 
 			// Substring from len2 keeps the leading separator, so it joins the new folder and the
-			// file name.
-			path = path + m_fileFullPath.Substring(len2, m_fileFullPath.Length - (len2));
+			// file name, lowercased like the folder so an upper-case extension is matched below.
+			path = path + m_fileFullPath.Substring(len2, m_fileFullPath.Length - (len2)).ToLower();
 			if (path.IndexOf(".scd") != -1)
 			{
 				path = path.ToLower().Replace(".scd", ".xls");

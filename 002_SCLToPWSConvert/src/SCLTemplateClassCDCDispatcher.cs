@@ -504,7 +504,7 @@ namespace SCLToPWSConvert
 
                         if (IsAnalog(strDataAttName))
                         {
-                            CommonDef.DummyTap(19, ref strTemp1);
+                            CommonDef.DummyTap(20, ref strTemp1);
                             strTemp1 += getAtrributeTypeToPWSDataItemType(0);
                             strTemp1 += ";";
                             strTemp1 += getBasicTypeToPWSType(strValueType);
@@ -624,8 +624,9 @@ namespace SCLToPWSConvert
                         strTemp += ";";
                         strTemp += strAddress;
                         strTemp += ";";
-                        CommonDef.DummyTap(8, ref strTemp);
-                        strTemp += dataName;
+                        // The configurable flag repeats its address as the command address.
+                        CommonDef.DummyTap(7, ref strTemp);
+                        strTemp += strAddress;
                         CommonDef.DummyTap(11, ref strTemp);
                         strTemp += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(3, ref strTemp);
@@ -2339,7 +2340,7 @@ namespace SCLToPWSConvert
                             CommonDef.DummyTap(33, ref strTemp1);
                             sList.Add(strTemp1);
                         }
-                        else if (strAddress.IndexOf("$ST$") != -1 && (strDataAttName.IndexOf("/Enum") != -1 || strDataAttName.IndexOf("/BOOLEAN") != -1))
+                        else if (strAddress.IndexOf("$ST$") != -1 && (!isAtrributeBasicTypeEnum(strValueType) || strDataAttName.IndexOf("/BOOLEAN") != -1))
                         {
                             foreach (string s in addressB)
                             {

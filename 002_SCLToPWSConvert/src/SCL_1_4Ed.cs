@@ -51,14 +51,15 @@ namespace SCLToPWSConvert
                 FileInfo f1 = new FileInfo(Assembly.GetExecutingAssembly().Location);
                 string dir = f1.DirectoryName;
 
-                FileStream reader = new FileStream(sclPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+                using (FileStream reader = new FileStream(sclPath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(SCL));
+                    scl = (SCL)serializer.Deserialize(reader);
 
-                XmlSerializer serializer = new XmlSerializer(typeof(SCL));
-                scl = (SCL)serializer.Deserialize(reader);
 
 
-
-                reader.Close();
+                    reader.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -95,7 +96,7 @@ namespace SCLToPWSConvert
                 TreeNode subNetworkItem = AddRefTreeNode(String.Format("{0}", subNetwork.name), communicationItem, subNetwork);
 
                 if (subNetwork.ConnectedAP == null)
-                    return communicationItem;
+                    continue;
 
                 foreach (tConnectedAP connectedAP in subNetwork.ConnectedAP)
                 {
@@ -104,7 +105,7 @@ namespace SCLToPWSConvert
                     addressItem = AddRefTreeNode(String.Format("{0}", "Address"), connectedAPItem, null);
 
                     if (connectedAP.Address == null)
-                        return communicationItem;
+                        continue;
 
                     foreach (tP p in connectedAP.Address)
                         AddRefTreeNode(String.Format("{0}", p.type), addressItem, p);
@@ -671,8 +672,8 @@ namespace SCLToPWSConvert
                                     serverIndex++;
                                 }
                             }
-                            accessIndex++;
                         }
+                        accessIndex++;
                     }
 
                     treeViewIndex++;
@@ -1255,7 +1256,7 @@ namespace SCLToPWSConvert
                 }
 
                 // An exception on one subnetwork is swallowed. Rows already added stay, and the
-                // loop goes on with the next subnetwork.
+                // loop goes on with the next subnetwork and its tree node.
                 try
                 {
                     string tempData = null;
@@ -1294,8 +1295,10 @@ namespace SCLToPWSConvert
                         commTemp += ";";
 
                         // Address parameters are keyed by their type text. A later duplicate type
-                        // overwrites an earlier one.
-                        foreach (tP p in api.Address)
+                        // overwrites an earlier one. Each access point starts from an empty set, and
+                        // one without an address takes every default.
+                        tDicttemp.Clear();
+                        foreach (tP p in api.Address ?? new tP[0])
                             tDicttemp[p.type.ToString()] = p.Value;
 
                         // A key that is present but empty leaves the field empty, with no
@@ -1444,6 +1447,7 @@ namespace SCLToPWSConvert
                 catch (Exception ex)
                 {
                     string message = ex.Message;
+                    subNetIndex++;
                 }
 
             }
@@ -1521,8 +1525,9 @@ namespace SCLToPWSConvert
 
             if (scl.Communication != null)
             {
-                // Communication is rebuilt for each subnetwork, so the file keeps the last
-                // subnetwork together with its last access point whose iedName matches.
+                // Communication is rebuilt for each subnetwork until one holds an access point
+                // whose iedName matches. The file keeps that subnetwork with its last such access
+                // point, or the last subnetwork when none matches.
                 foreach (tSubNetwork subNet in scl.Communication.SubNetwork)
                 {
                     sclSave.Communication = new tCommunication();
@@ -1530,7 +1535,7 @@ namespace SCLToPWSConvert
                     sclSave.Communication.SubNetwork[0] = new tSubNetwork();
                     sclSave.Communication.SubNetwork[0].name = subNet.name;
                     sclSave.Communication.SubNetwork[0].type = subNet.type;
-                    foreach (tConnectedAP connectedAP in subNet.ConnectedAP)
+                    foreach (tConnectedAP connectedAP in subNet.ConnectedAP ?? new tConnectedAP[0])
                     {
                         if (name == connectedAP.iedName)
                         {
@@ -1539,6 +1544,8 @@ namespace SCLToPWSConvert
                             sclSave.Communication.SubNetwork[0].ConnectedAP[0] = connectedAP;
                         }
                     }
+                    if (sclSave.Communication.SubNetwork[0].ConnectedAP != null)
+                        break;
                 }
             }
 
@@ -1669,22 +1676,24 @@ namespace SCLToPWSConvert
 
         
         /// <summary>
-        /// StreamWriter replaces an existing file. Dispose is not reached if Serialize throws.
+        /// StreamWriter replaces an existing file. The writer is disposed even if Serialize throws.
         /// </summary>
         public override void Serialize(Object sclData, string file)
         {
             XmlSerializer ser = new XmlSerializer(typeof(SCL));
-            TextWriter w = new StreamWriter(file);
-            ser.Serialize(w, (SCL)sclData);
-            w.Dispose();
+            using (TextWriter w = new StreamWriter(file))
+            {
+                ser.Serialize(w, (SCL)sclData);
+            }
         }
 
         public override void Serialize(string file)
         {
             XmlSerializer ser = new XmlSerializer(typeof(SCL));
-            TextWriter w = new StreamWriter(file);
-            ser.Serialize(w, (SCL)scl);
-            w.Dispose();
+            using (TextWriter w = new StreamWriter(file))
+            {
+                ser.Serialize(w, (SCL)scl);
+            }
         }
 
         
@@ -1692,9 +1701,10 @@ namespace SCLToPWSConvert
         {
             XmlSerializer ser = new XmlSerializer(typeof(SCL));
 
-            var stream = File.OpenRead(file);
-            scl = (SCL)ser.Deserialize(stream);
-            stream.Dispose();
+            using (var stream = File.OpenRead(file))
+            {
+                scl = (SCL)ser.Deserialize(stream);
+            }
         }
 
 
@@ -1926,7 +1936,7 @@ namespace SCLToPWSConvert
 
         public tEnumType DOType_DATypeToEnumType(string id)
         {
-            foreach (tEnumType enumType in scl.DataTypeTemplates.EnumType)
+            foreach (tEnumType enumType in scl.DataTypeTemplates.EnumType ?? new tEnumType[0])
             {
                 if (enumType.id != id)
                 {

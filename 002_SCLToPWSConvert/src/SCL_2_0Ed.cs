@@ -41,11 +41,12 @@ namespace SCLToPWSConvert
             {
                 FileInfo fi = new FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 string path = fi.DirectoryName;
-                FileStream fs = new FileStream(sclPath, FileMode.Open, FileAccess.Read, FileShare.Read);
-          
-                XmlSerializer ser = new XmlSerializer(typeof(IEC61850_SCL_2_0.SCL));
-                scl = (IEC61850_SCL_2_0.SCL)ser.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(sclPath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    XmlSerializer ser = new XmlSerializer(typeof(IEC61850_SCL_2_0.SCL));
+                    scl = (IEC61850_SCL_2_0.SCL)ser.Deserialize(fs);
+                    fs.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -74,10 +75,10 @@ namespace SCLToPWSConvert
             {
                 TreeNode subNetworkNode = AddRefTreeNode(string.Format("{0}", subNetwork.name), commNode, subNetwork);
 
-                // This returns the whole tree at once, so subnetworks after the first one without
-                // ConnectedAP are not added.
+                // A subnetwork without ConnectedAP keeps its node with no children, and the
+                // subnetworks after it are still added.
                 if (subNetwork.ConnectedAP == null)
-                    return commNode;
+                    continue;
 
                 foreach (var connectAP in subNetwork.ConnectedAP)
                 {
@@ -88,7 +89,7 @@ namespace SCLToPWSConvert
                     // The Address node is added before the null check, so it always exists even
                     // without an address.
                     TreeNode addressNode = AddRefTreeNode(string.Format("{0}", "Address"), connectedAPNode, null);
-                    if (connectAP.Address == null) return commNode;
+                    if (connectAP.Address == null) continue;
                     foreach (var ip in connectAP.Address)
                     {
                         AddRefTreeNode(string.Format("{0}", ip.type), addressNode, ip);
@@ -1048,9 +1049,9 @@ namespace SCLToPWSConvert
             //Communication
             if (this.scl.Communication != null)
             {
-                // tempscl.Communication is rebuilt on each pass, so only the last subnetwork
-                // survives. Its ConnectedAP is the matching AP from that last subnetwork, or null
-                // if none matched there.
+                // tempscl.Communication is rebuilt on each pass until a subnetwork holds the
+                // matching AP. It keeps that subnetwork, or the last one with a null ConnectedAP
+                // if none matched.
                 foreach (IEC61850_SCL_2_0.tSubNetwork subN in this.scl.Communication.SubNetwork)
                 {
                     tempscl.Communication = new IEC61850_SCL_2_0.tCommunication();
@@ -1060,9 +1061,8 @@ namespace SCLToPWSConvert
                     tempscl.Communication.SubNetwork[0].name = subN.name;
                     tempscl.Communication.SubNetwork[0].type = subN.type;
 
-                    // ConnectedAP is enumerated without a null check, so a subnetwork without
-                    // connected APs throws.
-                    foreach (IEC61850_SCL_2_0.tConnectedAP connectAP in subN.ConnectedAP)
+                    // A subnetwork without connected APs matches nothing.
+                    foreach (IEC61850_SCL_2_0.tConnectedAP connectAP in subN.ConnectedAP ?? new IEC61850_SCL_2_0.tConnectedAP[0])
                     {
                         if (name == connectAP.iedName)
                         {
@@ -1071,6 +1071,8 @@ namespace SCLToPWSConvert
                             tempscl.Communication.SubNetwork[0].ConnectedAP[0] = connectAP;
                         }
                     }
+                    if (tempscl.Communication.SubNetwork[0].ConnectedAP != null)
+                        break;
                 }
             }
             //IED
@@ -1212,25 +1214,28 @@ namespace SCLToPWSConvert
         public override void Serialize(object sclData,string file)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(IEC61850_SCL_2_0.SCL));
-            TextWriter writer = new StreamWriter(file);
-            serializer.Serialize(writer, (IEC61850_SCL_2_0.SCL)sclData);
-            writer.Dispose();
+            using (TextWriter writer = new StreamWriter(file))
+            {
+                serializer.Serialize(writer, (IEC61850_SCL_2_0.SCL)sclData);
+            }
         }
 
         public override void Serialize(string file)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(IEC61850_SCL_2_0.SCL));
-            TextWriter writer = new StreamWriter(file);
-            serializer.Serialize(writer, this.scl);
-            writer.Dispose();
+            using (TextWriter writer = new StreamWriter(file))
+            {
+                serializer.Serialize(writer, this.scl);
+            }
         }
 
         public override void Deserialize(string file)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(IEC61850_SCL_2_0.SCL));
-            FileStream fs = File.OpenRead(file);
-            this.scl = (IEC61850_SCL_2_0.SCL)serializer.Deserialize(fs);
-            fs.Dispose();
+            using (FileStream fs = File.OpenRead(file))
+            {
+                this.scl = (IEC61850_SCL_2_0.SCL)serializer.Deserialize(fs);
+            }
         }
   
         /// <summary>
@@ -1440,8 +1445,8 @@ namespace SCLToPWSConvert
             }
 
             IEC61850_SCL_2_0.tSubNetwork[] subNetworks = scl.Communication.SubNetwork;
-            // comm is not cleared between access points, so an address key set by an earlier AP
-            // stays present for later ones that lack it.
+            // comm is cleared for each access point, so a key that an access point lacks takes its
+            // default.
             Dictionary<string, string> comm = new Dictionary<string, string>();
             string currCommGroup = null;
 
@@ -1485,7 +1490,8 @@ namespace SCLToPWSConvert
                         AP_ip += Separate;
                         AP_ip += 1;
                         AP_ip += Separate;
-                        foreach (IEC61850_SCL_2_0.tP p in AP.Address)
+                        comm.Clear();
+                        foreach (IEC61850_SCL_2_0.tP p in AP.Address ?? new IEC61850_SCL_2_0.tP[0])
                         {
                             comm[p.type.ToString()] = p.Value;
                         }
@@ -1625,6 +1631,7 @@ namespace SCLToPWSConvert
                 catch(System.Exception ex)
                 {
                     string s = ex.Message;
+                    subN++;
                 }
             }
             // Leftover IEDs join the last checked subnetwork's group, or the default group if none
@@ -1793,7 +1800,7 @@ namespace SCLToPWSConvert
         /// </summary>
         public IEC61850_SCL_2_0.tEnumType DOType_DATypeToEnumType(string id)
         {
-            foreach (IEC61850_SCL_2_0.tEnumType enumType in scl.DataTypeTemplates.EnumType)
+            foreach (IEC61850_SCL_2_0.tEnumType enumType in scl.DataTypeTemplates.EnumType ?? new IEC61850_SCL_2_0.tEnumType[0])
             {
                 if (enumType.id == id)
                     return enumType;
