@@ -56,6 +56,22 @@ namespace SCLToPWSConvert.Tests
             return sheet.Skip(1).Single(r => r[0] == key)[Array.IndexOf(sheet[0], title)];
         }
 
+        // Writes the checked tree into new lists as GenerationExcel does, hands them to check, then
+        // removes the output folder.
+        private static void Export(Action<DataPointList> check)
+        {
+            DataPointList points = new DataPointList();
+            Assert.True(SCLObject.Instance.writeSCL(points));
+            try
+            {
+                check(points);
+            }
+            finally
+            {
+                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
+            }
+        }
+
         // A list of rows as the workbook's sheet holds it: the titles, then the fields of each row.
         private static List<string[]> Sheet(string[] titles, List<string> rows)
         {
@@ -86,9 +102,7 @@ namespace SCLToPWSConvert.Tests
         public void ExportWritesEverySheetWithHeaderRowsAndOneIcdPerIed(string file, SCLObject.Version edition, Type model, string fccb)
         {
             DummyGeneration gen = Load(TestSupport.Copy(file), edition);
-            DataPointList points = new DataPointList();
-            Assert.True(SCLObject.Instance.writeSCL(points));
-            try
+            Export(points =>
             {
                 Assert.True(gen.IECParserExcelXML(points.dataPoints));
                 Dictionary<string, List<string[]>> book = ReadWorkbook(SCLObject.Instance.excelPathName());
@@ -143,11 +157,7 @@ namespace SCLToPWSConvert.Tests
                     Assert.Equal(new[] { ied }, IcdContent(model, Cell(book["IED"], ied, "ICD File"), out lnTypes));
                     Assert.Equal(ied == "IED1", lnTypes.Contains("MMXU_T"));
                 }
-            }
-            finally
-            {
-                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
-            }
+            });
         }
 
         [Theory]
@@ -158,20 +168,14 @@ namespace SCLToPWSConvert.Tests
             DummyGeneration gen = Load(TestSupport.Copy(file), edition);
             TreeNode ied2Node = gen.ViewGeneration().Nodes.Cast<TreeNode>().Single(n => n.Text == "IED2");
             gen.ViewGeneration().SetChecked(ied2Node, SIL.FieldWorks.Common.Controls.TriStateTreeView.CheckState.Unchecked);
-            DataPointList points = new DataPointList();
-            Assert.True(SCLObject.Instance.writeSCL(points));
-            try
+            Export(points =>
             {
                 foreach (List<string> list in new[] { points.node_StatusList, points.node_RTUList, points.node_IEDList })
                 {
                     Assert.DoesNotContain(list, row => row.StartsWith("IED2"));
                     Assert.Contains(list, row => row.StartsWith("IED1"));
                 }
-            }
-            finally
-            {
-                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
-            }
+            });
         }
 
         [Theory]
@@ -190,9 +194,7 @@ namespace SCLToPWSConvert.Tests
             Assert.Equal(new[] { "W0", "W1", "W2" }, comm.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(new[] { 2, 0 }, comm.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Nodes["Address"].Nodes.Count));
 
-            DataPointList points = new DataPointList();
-            Assert.True(SCLObject.Instance.writeSCL(points));
-            try
+            Export(points =>
             {
                 Assert.Equal(new[] { "W0;", "W1;", "W2;" }, points.node_CommGroupList);
                 List<string[]> links = Sheet(TableHeaderDef.CommLinkTitle, points.node_CommList);
@@ -208,11 +210,7 @@ namespace SCLToPWSConvert.Tests
                     .Root.Element(ns + "Communication").Element(ns + "SubNetwork");
                 Assert.Equal("W1", (string)subNetwork.Attribute("name"));
                 Assert.Equal("IED1", (string)subNetwork.Element(ns + "ConnectedAP").Attribute("iedName"));
-            }
-            finally
-            {
-                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
-            }
+            });
         }
 
         [Theory]
@@ -222,18 +220,12 @@ namespace SCLToPWSConvert.Tests
         {
             Load(TestSupport.Copy(file), edition, "<DOI name=\"TotW\">",
                 "<DOI name=\"TotW\"><SDI name=\"units\"><DAI name=\"SIUnit\"><Val>62</Val></DAI><DAI name=\"multiplier\"><Val>3</Val></DAI></SDI><DAI name=\"q\"/>");
-            DataPointList points = new DataPointList();
-            Assert.True(SCLObject.Instance.writeSCL(points));
-            try
+            Export(points =>
             {
                 List<string[]> analog = Sheet(TableHeaderDef.AnalogTitle, points.node_AnalogList);
                 Assert.Equal("69", Cell(analog, "IED1LD0 MMXU1.TotW.mag", "Unit"));
                 Assert.Equal("0.5", Cell(analog, "IED1LD0 MMXU1.TotW.mag", "Deadband"));
-            }
-            finally
-            {
-                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
-            }
+            });
         }
 
         [Fact]
@@ -243,9 +235,7 @@ namespace SCLToPWSConvert.Tests
                 "<DO name=\"Mod\" type=\"INC_Mod\"/>", "<DO name=\"Mod\" type=\"INC_Mod\"/><DO name=\"Cst\" type=\"XYZ_T\"/><DO name=\"Sec\" type=\"SEC_T\"/>",
                 "<DAType id=\"Vector_T\">", "<DOType id=\"XYZ_T\" cdc=\"XYZ\"><DA name=\"stVal\" fc=\"ST\" bType=\"Enum\" type=\"Mod\"/><DA name=\"q\" fc=\"ST\" bType=\"Quality\"/><DA name=\"t\" fc=\"ST\" bType=\"Timestamp\"/></DOType>"
                 + "<DOType id=\"SEC_T\" cdc=\"SEC\"><DA name=\"cnt\" fc=\"ST\" bType=\"INT32U\"/><DA name=\"t\" fc=\"ST\" bType=\"Timestamp\"/></DOType><DAType id=\"Vector_T\">");
-            DataPointList points = new DataPointList();
-            Assert.True(SCLObject.Instance.writeSCL(points));
-            try
+            Export(points =>
             {
                 List<string[]> status = Sheet(TableHeaderDef.StatusProfileTitle, points.node_StatusProfileList);
                 Assert.Equal("LLN0$ST$Cst$stVal", Cell(status, "IED1LD0 LLN0.Cst.stVal.", "Address"));
@@ -255,11 +245,7 @@ namespace SCLToPWSConvert.Tests
                 string[] cnt = analog.Skip(1).Single(r => r[0].StartsWith("IED1LD0 LLN0.Sec"));
                 Assert.Equal("0", cnt[Array.IndexOf(analog[0], "Data Item Type")]);
                 Assert.Contains("$Sec$cnt", cnt[Array.IndexOf(analog[0], "Address")]);
-            }
-            finally
-            {
-                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
-            }
+            });
         }
 
         [Fact]
@@ -269,18 +255,12 @@ namespace SCLToPWSConvert.Tests
             string path = Path.Combine(Path.GetDirectoryName(copy), "Up" + Guid.NewGuid().ToString("N") + ".SCD");
             File.Move(copy, path);
             DummyGeneration gen = Load(path, SCLObject.Version.SCL_1_4, "manufacturer=\"ACME\" configVersion=\"1.0\"", "manufacturer=\"A&amp;B &lt;1&gt;\" configVersion=\"1.0\"");
-            DataPointList points = new DataPointList();
-            Assert.True(SCLObject.Instance.writeSCL(points));
-            try
+            Export(points =>
             {
                 Assert.True(gen.IECParserExcelXML(points.dataPoints));
                 Assert.Equal(Path.GetFileNameWithoutExtension(path).ToLower() + ".xls", Path.GetFileName(SCLObject.Instance.excelPathName()));
                 Assert.Equal("A&B <1>", Cell(ReadWorkbook(SCLObject.Instance.excelPathName())["IED"], "IED1", "Manufacturer"));
-            }
-            finally
-            {
-                Directory.Delete(SCLObject.Instance.getOutputFolderPath(), true);
-            }
+            });
         }
 
         [Fact]

@@ -55,10 +55,6 @@ namespace SCLToPWSConvert
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(SCL));
                     scl = (SCL)serializer.Deserialize(reader);
-
-
-
-                    reader.Close();
                 }
             }
             catch (Exception ex)
@@ -1441,15 +1437,13 @@ namespace SCLToPWSConvert
                         node_CommList.Add(commTemp);
                         connectedAPIndex++;
                     }
-
-                    subNetIndex++;
                 }
                 catch (Exception ex)
                 {
                     string message = ex.Message;
-                    subNetIndex++;
                 }
 
+                subNetIndex++;
             }
             // Uncovered IEDs join the last checked subnetwork's group, or the default group when
             // none was checked.

@@ -45,7 +45,6 @@ namespace SCLToPWSConvert
                 {
                     XmlSerializer ser = new XmlSerializer(typeof(IEC61850_SCL_2_0.SCL));
                     scl = (IEC61850_SCL_2_0.SCL)ser.Deserialize(fs);
-                    fs.Close();
                 }
             }
             catch (Exception ex)
@@ -1626,13 +1625,12 @@ namespace SCLToPWSConvert
 
                         APPIndex++;
                     }
-                    subN++;
                 }
                 catch(System.Exception ex)
                 {
                     string s = ex.Message;
-                    subN++;
                 }
+                subN++;
             }
             // Leftover IEDs join the last checked subnetwork's group, or the default group if none
             // was checked.
