@@ -133,10 +133,10 @@ namespace SCLToPWSConvert
             if (this.listOutput.SelectedItems.Count == 1)
             {
                 // Subitems 2 and 3 are the line number and position that SetOutputMessage writes
-                // as integers. Here text holds the line and line holds the position.
-                string text = this.listOutput.SelectedItems[0].SubItems[2].Text;
-                string line = this.listOutput.SelectedItems[0].SubItems[3].Text;
-                this.m_xml.goTo(int.Parse(text), int.Parse(line));
+                // as integers.
+                string line = this.listOutput.SelectedItems[0].SubItems[2].Text;
+                string position = this.listOutput.SelectedItems[0].SubItems[3].Text;
+                this.m_xml.goTo(int.Parse(line), int.Parse(position));
             }
         }
 
