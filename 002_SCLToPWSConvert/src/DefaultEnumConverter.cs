@@ -27,9 +27,9 @@ internal class DefaultEnumConverter :   EnumConverter
     {
         // value must be a defined member of the enum. Members without a Description fall back to
         // their name.
-        DescriptionAttribute descriptionAttribute = (DescriptionAttribute)Attribute.GetCustomAttribute((MemberInfo)this._enumType.GetField(Enum.GetName(this._enumType, value)), typeof(DescriptionAttribute));
+        DescriptionAttribute descriptionAttribute = (DescriptionAttribute)Attribute.GetCustomAttribute(this._enumType.GetField(Enum.GetName(this._enumType, value)), typeof(DescriptionAttribute));
         if (descriptionAttribute != null)
-            return (object)descriptionAttribute.Description;
+            return descriptionAttribute.Description;
         return value.ToString();
     }
 
@@ -42,7 +42,7 @@ internal class DefaultEnumConverter :   EnumConverter
     {
         foreach (FieldInfo fieldInfo in this._enumType.GetFields())
         {
-            DescriptionAttribute descriptionAttribute = (DescriptionAttribute)Attribute.GetCustomAttribute((MemberInfo)fieldInfo, typeof(DescriptionAttribute));
+            DescriptionAttribute descriptionAttribute = (DescriptionAttribute)Attribute.GetCustomAttribute(fieldInfo, typeof(DescriptionAttribute));
             // Matches the description exactly, case-sensitive, before trying the member name.
             if (descriptionAttribute != null && (string)value == descriptionAttribute.Description)
                 return Enum.Parse(this._enumType, fieldInfo.Name);

@@ -114,11 +114,11 @@ public class PropertyGripListConverter : StringConverter
         {
             IEC61850_SCL_1_4.tDA sclTDa =(IEC61850_SCL_1_4.tDA) context.Instance;
             if (sclTDa.bType != "Enum")
-                return (StandardValuesCollection)null;
+                return null;
             // Returns null when the enum type cannot be resolved, so no list is offered.
             IEC61850_SCL_1_4.tEnumVal[] tEnumValArray = (IEC61850_SCL_1_4.tEnumVal[]) SCLObject.Instance.DATypeToEnumVal(sclTDa.type);
             if (tEnumValArray == null)
-                return (StandardValuesCollection)null;
+                return null;
             list = new System.Collections.Generic.List<string>(tEnumValArray.Length);
             int index = 0;
             foreach (IEC61850_SCL_1_4.tEnumVal tenumVal in tEnumValArray)
@@ -142,10 +142,10 @@ public class PropertyGripListConverter : StringConverter
         {
             IEC61850_SCL_1_4.tBDA iclTBda = (IEC61850_SCL_1_4.tBDA)context.Instance;
             if (iclTBda.bType != "Enum")
-                return (StandardValuesCollection)null;
+                return null;
             IEC61850_SCL_1_4.tEnumVal[] tEnumValArray = (IEC61850_SCL_1_4.tEnumVal[])SCLObject.Instance.DATypeToEnumVal(iclTBda.type);
             if (tEnumValArray == null)
-                return (StandardValuesCollection)null;
+                return null;
             list = new System.Collections.Generic.List<string>(tEnumValArray.Length);
             int index = 0;
             foreach (IEC61850_SCL_1_4.tEnumVal tenumVal in tEnumValArray)
@@ -158,10 +158,10 @@ public class PropertyGripListConverter : StringConverter
         {
             TDA20 tda2 = (TDA20)context.Instance;
             if (tda2.bType != "Enum")
-                return (StandardValuesCollection)null;
+                return null;
             IEC61850_SCL_2_0.tEnumVal[] tEnumValArray = (IEC61850_SCL_2_0.tEnumVal[])SCLObject.Instance.DATypeToEnumVal(tda2.type);
             if (tEnumValArray == null)
-                return (StandardValuesCollection)null;
+                return null;
             list = new System.Collections.Generic.List<string>(tEnumValArray.Length);
             int index = 0;
             foreach (IEC61850_SCL_2_0.tEnumVal tEnumVal in tEnumValArray)
@@ -182,10 +182,10 @@ public class PropertyGripListConverter : StringConverter
         {
             IEC61850_SCL_2_0.tBDA tBda = (IEC61850_SCL_2_0.tBDA)context.Instance;
             if (tBda.bType != "Enum")
-                return (StandardValuesCollection)null;
+                return null;
             IEC61850_SCL_2_0.tEnumVal[] tEnumValArray = (IEC61850_SCL_2_0.tEnumVal[])SCLObject.Instance.DATypeToEnumVal(tBda.type);
             if (tEnumValArray == null)
-                return (StandardValuesCollection)null;
+                return null;
             list = new System.Collections.Generic.List<string>(tEnumValArray.Length);
             int index = 0;
             foreach (IEC61850_SCL_2_0.tEnumVal tEnumVal in tEnumValArray)
@@ -194,7 +194,7 @@ public class PropertyGripListConverter : StringConverter
                 ++index;
             }
         }
-        return new StandardValuesCollection((System.Collections.ICollection)list);
+        return new StandardValuesCollection(list);
     }
 
     /// <summary>
