@@ -160,15 +160,11 @@ namespace SCLToPWSConvert
         {
             for (int j = 0; j < datapoint.node_CommList.Count; j++)
             {
-                string qq = datapoint.node_CommList[j];
-                string[] qw = qq.Split(';');
+                string[] commFields = datapoint.node_CommList[j].Split(';');
                 for (int jj = 0; jj < datapoint.node_IEDList.Count; jj++)
                 {
-                    string qqq = datapoint.node_IEDList[jj];
-                    string[] qqw = qqq.Split(';');
-                    string www = qqw[0];
-                    string eee = qw[0];
-                    if (www == eee)
+                    string[] iedFields = datapoint.node_IEDList[jj].Split(';');
+                    if (iedFields[0] == commFields[0])
                     {
                         break;
                     }
@@ -186,8 +182,6 @@ namespace SCLToPWSConvert
             strExcelXml.Append(this.ExcelHeader());
             strExcelXml.Append(Properties.Resources.Styles);
             strExcelXml.Append(this.ExcelWorkSheetOptions());
-
-            int count = 0;
 
             foreach (KeyValuePair<int, List<string>> kvp in dataPoints)
             {
@@ -224,7 +218,6 @@ namespace SCLToPWSConvert
 
                 strExcelXml.Append("</Table>");
                 strExcelXml.Append("</Worksheet>");
-                count++;
             }
 
             strExcelXml.Append("</Workbook>\n");
@@ -336,7 +329,7 @@ namespace SCLToPWSConvert
 		{
             if (PropertyGridAttributes == null) return;
 
-            if (SCLObject.Instance.version == 0)
+            if (SCLObject.Instance.version == (int)SCLObject.Version.SCL_1_4)
             {
                 if (e.Node.Tag is IEC61850_SCL_1_4.tDA)
                 {
@@ -409,7 +402,7 @@ namespace SCLToPWSConvert
                     nodeSelected = e.Node;
                 }
             }
-            else if (SCLObject.Instance.version == 1)
+            else if (SCLObject.Instance.version == (int)SCLObject.Version.SCL_2_0)
             {
                 if (e.Node.Tag is IEC61850_SCL_2_0.tDA)
                 {
