@@ -457,58 +457,58 @@ namespace SCLToPWSConvert
    
                 if (getType == "IEC61850_SCL_1_4.tDA")
                 {
-                    IEC61850_SCL_1_4.tDA tempdiv = (IEC61850_SCL_1_4.tDA)item.Value;
-                    fc = tempdiv.fc.ToString();
+                    IEC61850_SCL_1_4.tDA da = (IEC61850_SCL_1_4.tDA)item.Value;
+                    fc = da.fc.ToString();
                     // For enumerations the enum type name is kept instead of "Enum" so a per-enum
                     // status profile can be chosen.
-                    if (tempdiv.bType.ToString() != "Enum")
+                    if (da.bType.ToString() != "Enum")
                     {
-                        btype = tempdiv.bType.ToString();
+                        btype = da.bType.ToString();
                     }
                     else
                     {
-                        btype = tempdiv.type.ToString();
+                        btype = da.type.ToString();
                     }
                 }
                 else if (getType == "IEC61850_SCL_1_4.tBDA")
                 {
-                    IEC61850_SCL_1_4.tBDA tempdiv = (IEC61850_SCL_1_4.tBDA)item.Value;
-                    fc = tempdiv.fc.ToString();
-                    if (tempdiv.bType.ToString() != "Enum")
+                    IEC61850_SCL_1_4.tBDA bda = (IEC61850_SCL_1_4.tBDA)item.Value;
+                    fc = bda.fc.ToString();
+                    if (bda.bType.ToString() != "Enum")
                     {
-                        btype = tempdiv.bType.ToString();
+                        btype = bda.bType.ToString();
                     }
                     else
                     {
-                        btype = tempdiv.type.ToString();
+                        btype = bda.type.ToString();
                     }
                 }
                 else if (getType == "IEC61850_SCL_2_0.tDA")
                 {
-                    IEC61850_SCL_2_0.tDA tempdiv = (IEC61850_SCL_2_0.tDA)item.Value;
-                    fc = tempdiv.fc.ToString();
-                    if (tempdiv.bType.ToString() != "Enum")
+                    IEC61850_SCL_2_0.tDA da = (IEC61850_SCL_2_0.tDA)item.Value;
+                    fc = da.fc.ToString();
+                    if (da.bType.ToString() != "Enum")
                     {
-                        btype = tempdiv.bType.ToString();
+                        btype = da.bType.ToString();
                     }
                     else
                     {
                         //enum인경우
-                        btype = tempdiv.type.ToString();
+                        btype = da.type.ToString();
                     }
                 }
                 else if (getType == "IEC61850_SCL_2_0.tBDA")
                 {
-                    IEC61850_SCL_2_0.tBDA tempdiv = (IEC61850_SCL_2_0.tBDA)item.Value;
-                    fc = tempdiv.fc.ToString();
-                    if (tempdiv.bType.ToString() != "Enum")
+                    IEC61850_SCL_2_0.tBDA bda = (IEC61850_SCL_2_0.tBDA)item.Value;
+                    fc = bda.fc.ToString();
+                    if (bda.bType.ToString() != "Enum")
                     {
-                        btype = tempdiv.bType.ToString();
+                        btype = bda.bType.ToString();
                     }
                     else
                     {
                         //enum인경우
-                        btype = tempdiv.type.ToString();
+                        btype = bda.type.ToString();
                     }
                 }
                 // Assumes at least five path segments; segments 3 and 4 are the device and node,
