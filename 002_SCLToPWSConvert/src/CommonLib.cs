@@ -61,8 +61,7 @@ namespace SCLToPWSConvert
         {
             IFormatter formatter = new BinaryFormatter();
             stream.Seek(0, SeekOrigin.Begin);
-            object o = formatter.Deserialize(stream);
-            return o;
+            return formatter.Deserialize(stream);
         }
 
         /// <summary>
@@ -90,8 +89,7 @@ namespace SCLToPWSConvert
                         IEC61850_SCL_1_4.tSDI sdi = (IEC61850_SCL_1_4.tSDI)obj;
                         if (sdi.Items != null)
                         {
-                            object[] sdiObj = sdi.Items;
-                            FindObjectToTValString(sdiObj, obj, ref dic);
+                            FindObjectToTValString(sdi.Items, obj, ref dic);
                         }
                     }
                     else if (getType == "IEC61850_SCL_1_4.tDAI")
@@ -119,8 +117,7 @@ namespace SCLToPWSConvert
                         IEC61850_SCL_2_0.tSDI sdi = (IEC61850_SCL_2_0.tSDI)obj;
                         if (sdi.Items != null)
                         {
-                            object[] sdiObj = sdi.Items;
-                            FindObjectToTValString(sdiObj, obj, ref dic);
+                            FindObjectToTValString(sdi.Items, obj, ref dic);
                         }
                     }
                     else if (getType == "IEC61850_SCL_2_0.tDAI")
@@ -142,9 +139,8 @@ namespace SCLToPWSConvert
                     }
                 }
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
-                string ErrMsg = e.Message;
             }
         }
     }
