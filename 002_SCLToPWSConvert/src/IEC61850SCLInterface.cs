@@ -140,13 +140,13 @@ public abstract class IEC61850SCLInterface
 
 
     /// <summary>
-    /// Returns false only when the state cast to int is 1; every other state counts as checked.
+    /// Returns false only when the state is Unchecked; every other state counts as checked.
     /// m_treeView must be set before calling.
     /// </summary>
     protected Boolean IsChecked(TreeNode node)
     {
         
-        if ((int)m_treeView.GetChecked(node) == 1)
+        if (m_treeView.GetChecked(node) == TriStateTreeView.CheckState.Unchecked)
             return false;
 
         return true;

@@ -66,10 +66,10 @@ namespace SCLToPWSConvert
 		private SCLObject()
 		{
 			SCL_1_4Ed sclEd1 = new SCL_1_4Ed();
-			m_SCLItems.Add( (int)Version.SCL_1_4,	(IEC61850SCLInterface) sclEd1);
+			m_SCLItems.Add( (int)Version.SCL_1_4,	sclEd1);
 
 			SCL_2_0Ed sclEd2 = new SCL_2_0Ed();
-			m_SCLItems.Add( (int)Version.SCL_2_0,	(IEC61850SCLInterface) sclEd2);
+			m_SCLItems.Add( (int)Version.SCL_2_0,	sclEd2);
 		}
 		
 		/// <summary>
