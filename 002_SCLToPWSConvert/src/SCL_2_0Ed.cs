@@ -89,9 +89,9 @@ namespace SCLToPWSConvert
                     // without an address.
                     TreeNode addressNode = AddRefTreeNode(string.Format("{0}", "Address"), connectedAPNode, null);
                     if (connectAP.Address == null) continue;
-                    foreach (var ip in connectAP.Address)
+                    foreach (var p in connectAP.Address)
                     {
-                        AddRefTreeNode(string.Format("{0}", ip.type), addressNode, ip);
+                        AddRefTreeNode(string.Format("{0}", p.type), addressNode, p);
                     }
                 }
             }
@@ -115,12 +115,12 @@ namespace SCLToPWSConvert
                 {
                     AddRefTreeNode(string.Format("{0}", "DynAssociation"), serviceNode, iedServices.DynAssociation);
                     AddRefTreeNode(string.Format("{0}", "GOOSE"), serviceNode, iedServices.GOOSE);
-                    TreeNode SNode = AddRefTreeNode(string.Format("{0}", "SettingGroups"), serviceNode, iedServices.SettingGroups);
+                    TreeNode settingGroupsNode = AddRefTreeNode(string.Format("{0}", "SettingGroups"), serviceNode, iedServices.SettingGroups);
 
                     if(iedServices.SettingGroups!=null)
                     {
-                        AddRefTreeNode(string.Format("{0}", "SGEdit"), SNode, iedServices.SettingGroups.SGEdit);
-                        AddRefTreeNode(string.Format("{0}", "ConfSG"), SNode, iedServices.SettingGroups.ConfSG);
+                        AddRefTreeNode(string.Format("{0}", "SGEdit"), settingGroupsNode, iedServices.SettingGroups.SGEdit);
+                        AddRefTreeNode(string.Format("{0}", "ConfSG"), settingGroupsNode, iedServices.SettingGroups.ConfSG);
                     }
                     AddRefTreeNode(string.Format("{0}", "GetDirectory"), serviceNode, iedServices.GetDirectory);
                     AddRefTreeNode(string.Format("{0}", "GetDataObjectDefinition"), serviceNode, iedServices.GetDataObjectDefinition);
@@ -198,14 +198,14 @@ namespace SCLToPWSConvert
             {
                 AddSettingControlToTree(ln.SettingControl, inTreeNodem.Nodes[2]);
             }
-             object[] LDevices = LDevice_LnTypeToTDO(ln.lnType);
+             object[] dos = LDevice_LnTypeToTDO(ln.lnType);
             // The DO nodes start after the three fixed group nodes, so DO k of the LNodeType sits
             // at Nodes[k + 3].
             int offset = 3;
-            for (int itemIndex = offset; itemIndex < ((IEC61850_SCL_2_0.tDO[])LDevices).Length + offset; itemIndex++)
+            for (int itemIndex = offset; itemIndex < ((IEC61850_SCL_2_0.tDO[])dos).Length + offset; itemIndex++)
             {
-                AddTreeNode(string.Format("{0}", ((IEC61850_SCL_2_0.tDO[])LDevices)[itemIndex - offset].name), inTreeNodem, ((IEC61850_SCL_2_0.tDO[])LDevices)[itemIndex - offset]);
-                AddDOTypeNodeToTree(((IEC61850_SCL_2_0.tDO[])LDevices)[itemIndex - offset].type, inTreeNodem.Nodes[itemIndex]);
+                AddTreeNode(string.Format("{0}", ((IEC61850_SCL_2_0.tDO[])dos)[itemIndex - offset].name), inTreeNodem, ((IEC61850_SCL_2_0.tDO[])dos)[itemIndex - offset]);
+                AddDOTypeNodeToTree(((IEC61850_SCL_2_0.tDO[])dos)[itemIndex - offset].type, inTreeNodem.Nodes[itemIndex]);
 
                 if (ln.DOI != null)
                 {
@@ -332,7 +332,7 @@ namespace SCLToPWSConvert
           /// </summary>
           protected void AddDOTypeNodeToTree(string key, TreeNode inTreeNodem)
         {
-            object[] obj = LNodeType_DOTypeToTDA((string)key);
+            object[] obj = LNodeType_DOTypeToTDA(key);
             int item_index = 0;
             foreach (IEC61850_SCL_2_0.tBaseElement node in obj)
             {
@@ -381,13 +381,13 @@ namespace SCLToPWSConvert
                 {
                     try
                     {
-                        IEC61850_SCL_2_0.tSDO tdo = (IEC61850_SCL_2_0.tSDO)node;
-                        if (tdo != null)
+                        IEC61850_SCL_2_0.tSDO sdo = (IEC61850_SCL_2_0.tSDO)node;
+                        if (sdo != null)
                         {
-                            AddTreeNode(string.Format("{0}", tdo.name), inTreeNodem, tdo);
+                            AddTreeNode(string.Format("{0}", sdo.name), inTreeNodem, sdo);
                             // An SDO is expanded recursively, so nested SDO and DA levels appear
                             // under it.
-                            AddDOTypeNodeToTree(tdo.type, inTreeNodem.Nodes[item_index]);
+                            AddDOTypeNodeToTree(sdo.type, inTreeNodem.Nodes[item_index]);
                         }
                     }
                     catch (System.Exception ex)
@@ -415,13 +415,13 @@ namespace SCLToPWSConvert
             {
                 AddReportControlToTree(ln.ReportControl, inTreeNodem.Nodes[1]);
             }
-            object[] LDevices = LDevice_LnTypeToTDO(ln.lnType);
+            object[] dos = LDevice_LnTypeToTDO(ln.lnType);
             // With two fixed group nodes, DO k sits at Nodes[k + 2].
             int offset = 2;
-            for (int itemIndex = offset; itemIndex < ((IEC61850_SCL_2_0.tDO[])LDevices).Length + offset; itemIndex++)
+            for (int itemIndex = offset; itemIndex < ((IEC61850_SCL_2_0.tDO[])dos).Length + offset; itemIndex++)
             {
-                AddTreeNode(string.Format("{0}", ((IEC61850_SCL_2_0.tDO[])LDevices)[itemIndex - offset].name), inTreeNodem, ((IEC61850_SCL_2_0.tDO[])LDevices)[itemIndex - offset]);
-                AddDOTypeNodeToTree(((IEC61850_SCL_2_0.tDO[])LDevices)[itemIndex - offset].type, inTreeNodem.Nodes[itemIndex]);
+                AddTreeNode(string.Format("{0}", ((IEC61850_SCL_2_0.tDO[])dos)[itemIndex - offset].name), inTreeNodem, ((IEC61850_SCL_2_0.tDO[])dos)[itemIndex - offset]);
+                AddDOTypeNodeToTree(((IEC61850_SCL_2_0.tDO[])dos)[itemIndex - offset].type, inTreeNodem.Nodes[itemIndex]);
                 if (ln.DOI != null)
                 {
                     setNodeTreeToValue(ln.DOI, inTreeNodem.Nodes[itemIndex]);
@@ -431,13 +431,13 @@ namespace SCLToPWSConvert
 
         private void AddDataSetToTree(IEC61850_SCL_2_0.tDataSet[] dataSets, TreeNode inTree)
         {
-            int cutnt = 0;
+            int dataSetIndex = 0;
             foreach (IEC61850_SCL_2_0.tDataSet d in dataSets)
             {
                 AddRefTreeNode(string.Format("{0}", d.name), inTree, d);
-                // Each data set node is appended in turn, so its position equals cutnt only while
+                // Each data set node is appended in turn, so its position equals dataSetIndex only while
                 // the group node starts empty.
-                TreeNode element = inTree.Nodes[cutnt];
+                TreeNode element = inTree.Nodes[dataSetIndex];
 
                 foreach (var item in d.Items)
                 {
@@ -465,7 +465,7 @@ namespace SCLToPWSConvert
                     }
                 }
 
-                cutnt++;
+                dataSetIndex++;
             }
         }
 
@@ -484,7 +484,7 @@ namespace SCLToPWSConvert
 
         private void AddSettingControlToTree(IEC61850_SCL_2_0.tSettingControl sControl, TreeNode inTree)
         {
-            TreeNode rpNode = AddRefTreeNode(string.Format("{0}", "SGCB"), inTree, sControl);
+            AddRefTreeNode(string.Format("{0}", "SGCB"), inTree, sControl);
         }
 
         /// <summary>
@@ -555,7 +555,7 @@ namespace SCLToPWSConvert
                 // The root nodes are Header at 0 and Communication at 1, so the IED nodes start at
                 // index 2 in the same order as scl.IED. Adding or reordering root nodes shifts
                 // every IED match.
-                TreeNode currtpnNodeIED = ((TreeView)m_treeView).Nodes[ied_index];
+                TreeNode currtpnNodeIED = m_treeView.Nodes[ied_index];
                 if (!this.IsChecked(currtpnNodeIED))
                 {
                     ied_index++;
@@ -666,8 +666,8 @@ namespace SCLToPWSConvert
             // This must match the offset in AddNodeToLNodeTreeLN: two group nodes come before the
             // first DO node.
             int offset = 2;
-            object[] LDevices = LDevice_LnTypeToTDO(ln.lnType);
-            for (int item_index = 0; item_index < ((IEC61850_SCL_2_0.tDO[])LDevices).Length; item_index++)
+            object[] dos = LDevice_LnTypeToTDO(ln.lnType);
+            for (int item_index = 0; item_index < ((IEC61850_SCL_2_0.tDO[])dos).Length; item_index++)
             {
                 strData = null;
                 string[] name_spitTemp = fullPathSplite(inTreeNodem.Nodes[item_index + offset]);
@@ -684,7 +684,7 @@ namespace SCLToPWSConvert
                     // The DOI for this DO is looked up by path part 4 or 5, and the first DOI
                     // matching either one wins.
                     object[] obj = this.getDainst(ln, name_spitTemp);
-                    LNodeType_DOTypeToEventInstance(((IEC61850_SCL_2_0.tDO[])LDevices)[item_index].type, inTreeNodem.Nodes[item_index + offset], ref strData, strDeviceName, strStationName, ref datapoint.node_StatusList, ref datapoint.node_AnalogList, base.m_treeView, obj);
+                    LNodeType_DOTypeToEventInstance(((IEC61850_SCL_2_0.tDO[])dos)[item_index].type, inTreeNodem.Nodes[item_index + offset], ref strData, strDeviceName, strStationName, ref datapoint.node_StatusList, ref datapoint.node_AnalogList, base.m_treeView, obj);
                 }
             }
         }
@@ -739,8 +739,8 @@ namespace SCLToPWSConvert
              // This must match the offset in AddNodeToLNodeTreeLN0: three group nodes come before
              // the first DO node.
              int offset = 3;
-             object[] LDevices = LDevice_LnTypeToTDO(ln.lnType);
-             for (int item_index = 0; item_index < LDevices.Length; item_index++)
+             object[] dos = LDevice_LnTypeToTDO(ln.lnType);
+             for (int item_index = 0; item_index < dos.Length; item_index++)
              {
                  strData = null;
                  string[] name_spitTemp = fullPathSplite(inTreeNodem.Nodes[item_index + offset]);
@@ -755,7 +755,7 @@ namespace SCLToPWSConvert
 
                  // For LN0 both the instance lists and the profile (template) lists are filled. LN
                  // entries only fill the instance lists.
-                 this.LNodeType_DOTypeToEventInstance(((IEC61850_SCL_2_0.tDO[])LDevices)[item_index].type,
+                 this.LNodeType_DOTypeToEventInstance(((IEC61850_SCL_2_0.tDO[])dos)[item_index].type,
                    inTreeNodem.Nodes[item_index + offset],
                    ref strData, strDeviceName, strStationName,
                    ref datapoint.node_StatusList, ref datapoint.node_AnalogList,
@@ -763,7 +763,7 @@ namespace SCLToPWSConvert
                    ln.DOI);
 
                 
-                 this.LNodeType_DOTypeToEventTamplate(((IEC61850_SCL_2_0.tDO[])LDevices)[item_index].type,
+                 this.LNodeType_DOTypeToEventTamplate(((IEC61850_SCL_2_0.tDO[])dos)[item_index].type,
                    inTreeNodem.Nodes[item_index + offset],
                    ref strData, strDeviceName,
                    ref datapoint.node_StatusProfileList, ref datapoint.node_AnalogProfileList,
@@ -1079,7 +1079,7 @@ namespace SCLToPWSConvert
             List<IEC61850_SCL_2_0.tIED> iedList = new List<IEC61850_SCL_2_0.tIED>();
             Dictionary<string, IEC61850_SCL_2_0.tLNodeType> lnodeDict = new Dictionary<string, IEC61850_SCL_2_0.tLNodeType>();
             Dictionary<string, IEC61850_SCL_2_0.tDOType> doTypeDict = new Dictionary<string, IEC61850_SCL_2_0.tDOType>();
-            Dictionary<string, IEC61850_SCL_2_0.tBaseElement> daTypeDict = new Dictionary<string, IEC61850_SCL_2_0.tBaseElement>();
+            Dictionary<string, IEC61850_SCL_2_0.tBaseElement> lDAorSDOTypeDict = new Dictionary<string, IEC61850_SCL_2_0.tBaseElement>();
             Dictionary<string, IEC61850_SCL_2_0.tEnumType> enumType = new Dictionary<string, IEC61850_SCL_2_0.tEnumType>();
             Dictionary<string, IEC61850_SCL_2_0.tDAType> datype = new Dictionary<string, IEC61850_SCL_2_0.tDAType>();
 
@@ -1091,22 +1091,22 @@ namespace SCLToPWSConvert
                     iedList.Add(tempIED);
                     if (tempIED.AccessPoint != null)
                     {
-                        foreach (IEC61850_SCL_2_0.tAccessPoint acceesname in tempIED.AccessPoint)
+                        foreach (IEC61850_SCL_2_0.tAccessPoint accessPoint in tempIED.AccessPoint)
                         {
-                            if (acceesname.Items != null)
+                            if (accessPoint.Items != null)
                             {
-                                foreach (IEC61850_SCL_2_0.tServer serv in acceesname.Items)
+                                foreach (IEC61850_SCL_2_0.tServer serv in accessPoint.Items)
                                 {
                                     if (serv.LDevice != null)
                                     {
                                         foreach (IEC61850_SCL_2_0.tLDevice lDevice in serv.LDevice)
                                         {
-                                            InsertLNodeType(lDevice.LN0.lnType, lnodeDict, doTypeDict, daTypeDict, enumType, datype);
+                                            InsertLNodeType(lDevice.LN0.lnType, lnodeDict, doTypeDict, lDAorSDOTypeDict, enumType, datype);
                                             if (lDevice.LN != null)
                                             {
                                                 foreach (IEC61850_SCL_2_0.tLN lNode in lDevice.LN)
                                                 {
-                                                    InsertLNodeType(lNode.lnType, lnodeDict, doTypeDict, daTypeDict, enumType, datype);
+                                                    InsertLNodeType(lNode.lnType, lnodeDict, doTypeDict, lDAorSDOTypeDict, enumType, datype);
                                                 }
                                             }
                                         }
@@ -1436,7 +1436,7 @@ namespace SCLToPWSConvert
             int subNetworkIndex = 1;
             // The Communication root node is at index 1. If it is unchecked, nothing is written
             // and no default links are made.
-            TreeNode subNetworkNode =((TreeView) m_treeView).Nodes[subNetworkIndex];
+            TreeNode subNetworkNode =m_treeView.Nodes[subNetworkIndex];
             if (!this.IsChecked(subNetworkNode))
             {
                 subNetworkIndex++;
@@ -1676,13 +1676,13 @@ namespace SCLToPWSConvert
         /// </summary>
         private void InsertLNodeType(string lntype, Dictionary<string, IEC61850_SCL_2_0.tLNodeType> LNodeTypeDict, Dictionary<string, IEC61850_SCL_2_0.tDOType> LDOTypeDict, Dictionary<string, IEC61850_SCL_2_0.tBaseElement> LDAorSDOTypeDict, Dictionary<string, IEC61850_SCL_2_0.tEnumType> EnumtypeDict, Dictionary<string, IEC61850_SCL_2_0.tDAType> DATypeDict)
         {
-            IEC61850_SCL_2_0.tLNodeType lnodetype = (IEC61850_SCL_2_0.tLNodeType)LDevice_LnTypeToLNodeType((string)lntype);
+            IEC61850_SCL_2_0.tLNodeType lnodetype = (IEC61850_SCL_2_0.tLNodeType)LDevice_LnTypeToLNodeType(lntype);
             // This throws if no LNodeType has this id, because the lookup returns null.
-            foreach (IEC61850_SCL_2_0.tDO doType in lnodetype.DO)
+            foreach (IEC61850_SCL_2_0.tDO tdo in lnodetype.DO)
             {
-                if (doType.type != null)
+                if (tdo.type != null)
                 {
-                    this.InsertDOType(doType.type, LDOTypeDict, LDAorSDOTypeDict, EnumtypeDict, DATypeDict);
+                    this.InsertDOType(tdo.type, LDOTypeDict, LDAorSDOTypeDict, EnumtypeDict, DATypeDict);
                 }
             }
 
@@ -1692,7 +1692,7 @@ namespace SCLToPWSConvert
 
         private void InsertDOType(string tdoType, Dictionary<string, IEC61850_SCL_2_0.tDOType> LDOTypeDict, Dictionary<string, IEC61850_SCL_2_0.tBaseElement> LDAorSDOTypeDict, Dictionary<string, IEC61850_SCL_2_0.tEnumType> EnumtypeDict, Dictionary<string, IEC61850_SCL_2_0.tDAType> DATypeDict)
         {
-            IEC61850_SCL_2_0.tDOType doType = (IEC61850_SCL_2_0.tDOType)LNodeType_DOTypeTotDOType((string)tdoType);
+            IEC61850_SCL_2_0.tDOType doType = (IEC61850_SCL_2_0.tDOType)LNodeType_DOTypeTotDOType(tdoType);
 
             // A DOType already in the dictionary is skipped, so shared types are visited once. The
             // type is added only after its children have been walked.
@@ -1718,9 +1718,9 @@ namespace SCLToPWSConvert
                     }
                     else if (typefullname == "IEC61850_SCL_2_0.tDO")
                     {
-                        IEC61850_SCL_2_0.tDO sdo = (IEC61850_SCL_2_0.tDO)element;
+                        IEC61850_SCL_2_0.tDO tdo = (IEC61850_SCL_2_0.tDO)element;
                         // A nested tDO element adds nothing to the dictionaries.
-                        if (sdo.type != null)
+                        if (tdo.type != null)
                         {
                         }
                     }
@@ -1749,7 +1749,7 @@ namespace SCLToPWSConvert
         /// </summary>
         private void InsertEnumType(string daType, Dictionary<string, IEC61850_SCL_2_0.tEnumType> EnumtypeDict, Dictionary<string, IEC61850_SCL_2_0.tDAType> DATypeDict)
         {
-            IEC61850_SCL_2_0.tEnumType enumtype = (IEC61850_SCL_2_0.tEnumType)this.DOType_DATypeToEnumType((string)daType);
+            IEC61850_SCL_2_0.tEnumType enumtype = this.DOType_DATypeToEnumType(daType);
             if (enumtype == null)
 			{
 				IEC61850_SCL_2_0.tDAType datype = (IEC61850_SCL_2_0.tDAType)this.LNodeType_DATypeTotDaType(daType);
@@ -1764,15 +1764,14 @@ namespace SCLToPWSConvert
 					return;
 				}
 				DATypeDict.Add(datype.id, datype);
-				IEC61850_SCL_2_0.tBDA[] item = (IEC61850_SCL_2_0.tBDA[])this.LNodeType_DATypeToBDA(daType);
-				if (item == null)
+				IEC61850_SCL_2_0.tBDA[] bdas = (IEC61850_SCL_2_0.tBDA[])this.LNodeType_DATypeToBDA(daType);
+				if (bdas == null)
 				{
 					return;
 				}
-				IEC61850_SCL_2_0.tBDA[] array = item;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < bdas.Length; i++)
 				{
-					IEC61850_SCL_2_0.tBDA tBDA = array[i];
+					IEC61850_SCL_2_0.tBDA tBDA = bdas[i];
 					string type = tBDA.type;
 					if (type != null)
 					{
@@ -1848,7 +1847,7 @@ namespace SCLToPWSConvert
             // Keys are tag type names, so each type can appear only once on a path. Dictionary.Add
             // throws if two ancestors share a key, such as two nested non-struct BDAs.
             Dictionary<string, object> treeDict = new Dictionary<string, object>(); // type, object 해쉬(상위에서 하위순)
-            TreeNode parentNode = TreeReverseToParent(treeDict, selectTN);  // 상위에서 하위로 데이터 역순으로 읽기
+            TreeReverseToParent(treeDict, selectTN);  // 상위에서 하위로 데이터 역순으로 읽기
             
             List<object> objectList;
             TreeReverseToAlign(treeDict, out objectList);   // 정순으로 읽기
