@@ -65,8 +65,6 @@ namespace SCLToPWSConvert
 
                 string[] strSplitData = strData.Split(';');
 
-                //KEY Name of Address Name
-                string keyName = addressList[0].Split('#')[0];
                 //KEY Name of Address Type
                 string keyType = addressList[0].Split('#')[1];
 
@@ -137,7 +135,7 @@ namespace SCLToPWSConvert
                 CommonDef.DummyTap(2, ref strTemp);
                 // A double point takes its own conversion and user conversion columns, which
                 // single points do not.
-                strTemp += getAtrributeTypeToPWSDataConverType(2);
+                strTemp += getAtrributeTypeToPWSDataConverType((int)DataConvertType.DualBit_First_bit_on);
                 strTemp += ";";
                 strTemp += getAtrributeTypeToPWSUserConvertType(keyType);
                 strTemp += ";";
@@ -195,7 +193,7 @@ namespace SCLToPWSConvert
 
 
                 string basicTemp = setBasicCommon(strSplitData[0], "stVal", strDeviceName, strStationName, strArea);
-                // A plain integer status becomes a status row. An enumerated value or an operation
+                // An enumerated status becomes a status row. A value of a basic type or an operation
                 // counter (OpCnt) becomes an analog row carrying every address.
                 if (isAtrributeBasicTypeEnum(keyType) == false && keyName.IndexOf("OpCnt") == -1)
                 {
@@ -218,7 +216,7 @@ namespace SCLToPWSConvert
 
                     //else sbo w/enhanced security
                     CommonDef.DummyTap(20, ref basicTemp); //20
-                    basicTemp += getAtrributeTypeToPWSDataItemType(0);
+                    basicTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                     basicTemp += ";";
                     basicTemp += getBasicTypeToPWSType(keyType);
                     CommonDef.DummyTap(1, ref basicTemp);
@@ -667,7 +665,7 @@ namespace SCLToPWSConvert
                         {
                             //cnt
                             CommonDef.DummyTap(19, ref strTemp); //19
-                            strTemp += getAtrributeTypeToPWSDataItemType(0);
+                            strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                             strTemp += ";";
                             strTemp += getBasicTypeToPWSType(keyType);
@@ -870,7 +868,7 @@ namespace SCLToPWSConvert
                         SetUnits(Instancedic, ref strTemp, "units");
 
                         CommonDef.DummyTap(5, ref strTemp);
-                        strTemp += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(keyType);
@@ -897,7 +895,7 @@ namespace SCLToPWSConvert
                         SetUnits(Instancedic, ref strTemp, "units");
 
                         CommonDef.DummyTap(5, ref strTemp);
-                        strTemp += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(keyType);
@@ -912,7 +910,7 @@ namespace SCLToPWSConvert
                     else if (keyName.IndexOf("frTm") != -1)
                     {
                         CommonDef.DummyTap(20, ref strTemp);
-                        strTemp += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(keyType);
@@ -926,7 +924,7 @@ namespace SCLToPWSConvert
                     else if (keyName.IndexOf("pulsQty") != -1 || keyName.IndexOf("strTm") != -1 || keyName.IndexOf("frPd") != -1)
                     {
                         CommonDef.DummyTap(20, ref strTemp);
-                        strTemp += getAtrributeTypeToPWSDataItemType(2);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
 
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(keyType);
@@ -1134,7 +1132,7 @@ namespace SCLToPWSConvert
                         SetUnits(Instancedic, ref strTempSplit, "units");
 
                         CommonDef.DummyTap(5, ref strTempSplit);
-                        strTempSplit += getAtrributeTypeToPWSDataItemType(0);
+                        strTempSplit += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                         strTempSplit += ";";
                         strTempSplit += getBasicTypeToPWSType(keyType);
@@ -1753,17 +1751,17 @@ namespace SCLToPWSConvert
                         {
                             // An item that is not a tSDO throws InvalidCastException here. The
                             // catch goes on to the next item, so non-SDO elements are passed over.
-                            IEC61850_SCL_1_4.tSDO da = (IEC61850_SCL_1_4.tSDO)item;
-                            if (da != null)
+                            IEC61850_SCL_1_4.tSDO sdo = (IEC61850_SCL_1_4.tSDO)item;
+                            if (sdo != null)
                             {
                                 // Every DOType whose id equals the SDO's type is handed back to
                                 // the dispatcher under its own CDC, so each phase is built by the
                                 // handler for its class, for example MV.
-                                foreach (var item2 in ((SCL_1_4Ed)SCLObject.Instance.getScl()).scl.DataTypeTemplates.DOType)
+                                foreach (var doType in ((SCL_1_4Ed)SCLObject.Instance.getScl()).scl.DataTypeTemplates.DOType)
                                 {
-                                    if (item2.id == da.type)
+                                    if (doType.id == sdo.type)
                                     {
-                                        SCLInstanceDispatcher.Instance.ExecuteEventInstance(item2.cdc, item2.Items, tn, ref strData, strDeviceName, strStationName, strArea, ref statusList, ref analogList, viewControl, tDOs);
+                                        SCLInstanceDispatcher.Instance.ExecuteEventInstance(doType.cdc, doType.Items, tn, ref strData, strDeviceName, strStationName, strArea, ref statusList, ref analogList, viewControl, tDOs);
                                     }
                                 }
                             }
@@ -1789,14 +1787,14 @@ namespace SCLToPWSConvert
                     {
                         try
                         {
-                            IEC61850_SCL_2_0.tSDO da = (IEC61850_SCL_2_0.tSDO)item;
-                            if (da != null)
+                            IEC61850_SCL_2_0.tSDO sdo = (IEC61850_SCL_2_0.tSDO)item;
+                            if (sdo != null)
                             {
-                                foreach (var item2 in ((SCL_2_0Ed)SCLObject.Instance.getScl()).scl.DataTypeTemplates.DOType)
+                                foreach (var doType in ((SCL_2_0Ed)SCLObject.Instance.getScl()).scl.DataTypeTemplates.DOType)
                                 {
-                                    if (item2.id == da.type)
+                                    if (doType.id == sdo.type)
                                     {
-                                        SCLInstanceDispatcher.Instance.ExecuteEventInstance(item2.cdc, item2.Items, tn, ref strData, strDeviceName, strStationName, strArea, ref statusList, ref analogList, viewControl, tDOs);
+                                        SCLInstanceDispatcher.Instance.ExecuteEventInstance(doType.cdc, doType.Items, tn, ref strData, strDeviceName, strStationName, strArea, ref statusList, ref analogList, viewControl, tDOs);
                                     }
                                 }
                             }
@@ -1835,7 +1833,7 @@ namespace SCLToPWSConvert
             public bool ExecuteForFile(object obj, TreeNode tn, ref string strData, string strDeviceName, string strStationName, string strArea, ref List<string> statusList, ref List<string> analogList, TriStateTreeView viewControl, object[] tDOs)
             {
                 List<string> ar = getChildNode(tn);
-                bool Okish = false;
+                bool controlPoint = false;
                 List<string> resultListA = new List<string>();
                 List<string> resultListB = new List<string>();
 
@@ -1844,7 +1842,7 @@ namespace SCLToPWSConvert
                     // A child under both "$CO" and "$Oper" marks the object as controllable. Only
                     // then does the stVal row get a command address.
                     if ((strTemp.IndexOf("$CO") != -1) && (strTemp.IndexOf("$Oper") != -1))
-                        Okish = true;
+                        controlPoint = true;
 
                     IndexOfToStVal(strTemp, "$stVal", resultListA);
                     IndexOfToStVal(strTemp, "$ctlModel", resultListA);
@@ -1857,7 +1855,7 @@ namespace SCLToPWSConvert
                         if (!IndexOfToStVal(strTemp, "$t", resultListB))
                             continue;
                 }
-                makeParser(strData, strDeviceName, strStationName, strArea, statusList, analogList, resultListB, resultListA, Okish);
+                makeParser(strData, strDeviceName, strStationName, strArea, statusList, analogList, resultListB, resultListA, controlPoint);
 
                 return true;
             }
@@ -1975,7 +1973,7 @@ namespace SCLToPWSConvert
                         {
                             //analog : Q,T cmd type is custom, stSeld(not shown)
                             CommonDef.DummyTap(20, ref strTemps);
-                            strTemps += getAtrributeTypeToPWSDataItemType(2);
+                            strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                             strTemps += ";";
                             strTemps += getBasicTypeToPWSType(keyType);
                             CommonDef.DummyTap(1, ref strTemps);
@@ -2070,8 +2068,8 @@ namespace SCLToPWSConvert
             {
 
                 List<string> ar = getChildNode(tn);
-                bool ctlModel = false;
-                bool stValbool = false;
+                bool controlPoint = false;
+                bool stValIsAnalog = false;
                 List<string> resultListA = new List<string>();
                 List<string> resultListB = new List<string>();
 
@@ -2079,13 +2077,13 @@ namespace SCLToPWSConvert
                 foreach (var strTemp in ar)
                 {
                     if ((strTemp.IndexOf("$CO") != -1) && (strTemp.IndexOf("$Oper") != -1))
-                        ctlModel = true;
-                    // Any stVal whose type is an enumeration sets this flag. It alone decides
+                        controlPoint = true;
+                    // Any stVal of a basic type (not an enumeration) sets this flag. It alone decides
                     // whether an analog set-point row may be built from ctlVal.
                     if ((strTemp.IndexOf("stVal") != -1) && (isAtrributeBasicTypeEnum(strTemp.Split('#')[1]) == true))
-                        stValbool = true;
+                        stValIsAnalog = true;
 
-                    // ctlVal is collected but gives a row only when the value is enumerated and
+                    // ctlVal is collected but gives a row only when stVal has a basic type and
                     // the object is controllable.
                     IndexOfToStVal(strTemp, "$ctlVal", resultListA);
                     IndexOfToStVal(strTemp, "$stVal", resultListA);
@@ -2095,7 +2093,7 @@ namespace SCLToPWSConvert
                         IndexOfToStVal(strTemp, "$t", resultListB);
                 }
 
-                makeParser(strData, strDeviceName, strStationName, strArea, statusList, analogList, resultListB, resultListA, ctlModel, stValbool);
+                makeParser(strData, strDeviceName, strStationName, strArea, statusList, analogList, resultListB, resultListA, controlPoint, stValIsAnalog);
                 return true;
             }
             #endregion
@@ -2105,7 +2103,7 @@ namespace SCLToPWSConvert
 
                 // At most one set-point row is written per object, however many ctlVal attributes
                 // are collected.
-                bool canMakeCtlValue = false;
+                bool ctlValueMade = false;
                 foreach (string strTemp in addressA)
                 {
                     if (!string.IsNullOrEmpty(strTemp))
@@ -2142,7 +2140,7 @@ namespace SCLToPWSConvert
                         }
                         else if (keyName.IndexOf("ctlVal") != -1)
                         {
-                            if (canMakeCtlValue == false)
+                            if (ctlValueMade == false)
                             {
                                 if (isAnalogAttribut == true)
                                 {
@@ -2156,7 +2154,7 @@ namespace SCLToPWSConvert
                                         strCtlVal = strCtlVal.Replace(".", "$CO$");
 
                                         CommonDef.DummyTap(20, ref strTemps);
-                                        strTemps += getAtrributeTypeToPWSDataItemType(2);
+                                        strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                                         strTemps += ";";
                                         strTemps += getBasicTypeToPWSType(keyType);
                                         CommonDef.DummyTap(1, ref strTemps);
@@ -2165,15 +2163,15 @@ namespace SCLToPWSConvert
                                         strTemps += strCtlVal;
                                         CommonDef.DummyTap(56, ref strTemps);
                                         aList.Add(strTemps);
-                                        canMakeCtlValue = true;
+                                        ctlValueMade = true;
                                     }
                                 }
                             }
                         }
                         else if (keyName.IndexOf("stVal") != -1)
                         {
-                            // A non-enumerated stVal becomes a status row with up to three q/t
-                            // addresses. An enumerated stVal becomes an analog row followed by
+                            // An enumerated stVal becomes a status row with up to three q/t
+                            // addresses. A stVal of a basic type becomes an analog row followed by
                             // every q and t address.
                             if (isAtrributeBasicTypeEnum(keyType) == false)
                             {
@@ -2203,7 +2201,7 @@ namespace SCLToPWSConvert
                             else
                             {
                                 CommonDef.DummyTap(20, ref strTemps);
-                                strTemps += getAtrributeTypeToPWSDataItemType(0);
+                                strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                                 strTemps += ";";
                                 strTemps += getBasicTypeToPWSType(keyType);
@@ -2273,12 +2271,12 @@ namespace SCLToPWSConvert
                 List<string> ar = getChildNode(tn);
                 List<string> resultListA = new List<string>();
                 List<string> resultListB = new List<string>();
-                bool ctlModel = false;
+                bool controlPoint = false;
 
                 foreach (var strTemp in ar)
                 {
                     if ((strTemp.IndexOf("$CO") != -1) && (strTemp.IndexOf("$Oper") != -1))
-                        ctlModel = true;
+                        controlPoint = true;
 
                     // Both tap position parts are matched with their parent path, so a bare posVal
                     // elsewhere is not taken.
@@ -2290,7 +2288,7 @@ namespace SCLToPWSConvert
                     if (!IndexOfToStVal(strTemp, "$q", resultListB))
                         IndexOfToStVal(strTemp, "$t", resultListB);
                 }
-                makeParser(strData, strDeviceName, strStationName, strArea, statusList, analogList, resultListB, resultListA, ctlModel);
+                makeParser(strData, strDeviceName, strStationName, strArea, statusList, analogList, resultListB, resultListA, controlPoint);
                 return true;
             }
             #endregion
@@ -2298,7 +2296,7 @@ namespace SCLToPWSConvert
             private void makeParser(string strData, string strDeviceName, string strStationName, string strArea, List<string> sList, List<string> aList, List<string> addressB, List<string> addressA, bool controlPoint)
             {
                 // This flag limits ctlVal to one row per object.
-                bool canMakeCtlValue = false;
+                bool ctlValueMade = false;
                 foreach (string strTemp in addressA)
                 {
                     if (!string.IsNullOrEmpty(strTemp))
@@ -2334,7 +2332,7 @@ namespace SCLToPWSConvert
                         }
                         else if (keyName.IndexOf("$ctlVal") != -1)
                         {
-                            if (canMakeCtlValue == false)
+                            if (ctlValueMade == false)
                             {
                                 if (controlPoint == true)
                                 {
@@ -2351,7 +2349,7 @@ namespace SCLToPWSConvert
                                     strCtlVal = strCtlVal.Replace(".", "$CO$");
 
                                     CommonDef.DummyTap(20, ref strTemps);
-                                    strTemps += getAtrributeTypeToPWSDataItemType(2);
+                                    strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                                     strTemps += ";";
                                     strTemps += getBasicTypeToPWSType(keyType);
                                     CommonDef.DummyTap(1, ref strTemps);
@@ -2362,7 +2360,7 @@ namespace SCLToPWSConvert
                                     aList.Add(strTemps);
                                     // After the first ctlVal row, later ctlVal attributes of the
                                     // same object add nothing.
-                                    canMakeCtlValue = true;
+                                    ctlValueMade = true;
                                 }
                             }
 
@@ -2370,7 +2368,7 @@ namespace SCLToPWSConvert
                         else if (keyName.IndexOf("valWTr$posVal") != -1)
                         {
                             CommonDef.DummyTap(20, ref strTemps);
-                            strTemps += getAtrributeTypeToPWSDataItemType(0);
+                            strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                             strTemps += ";";
                             strTemps += getBasicTypeToPWSType(keyType);
                             CommonDef.DummyTap(1, ref strTemps);
@@ -2392,7 +2390,7 @@ namespace SCLToPWSConvert
                         else if (keyName.IndexOf("valWTr$transInd") != -1)
                         {
                             CommonDef.DummyTap(20, ref strTemps);
-                            strTemps += getAtrributeTypeToPWSDataItemType(2);
+                            strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
 
                             strTemps += ";";
                             strTemps += getBasicTypeToPWSType(keyType);
@@ -2467,13 +2465,13 @@ namespace SCLToPWSConvert
                 List<string> ar = getChildNode(tn);
                 List<string> resultListA = new List<string>();
                 List<string> resultListB = new List<string>();
-                bool ctlModel = false;
+                bool controlPoint = false;
 
 
                 foreach (var strTemp in ar)
                 {
                     if ((strTemp.IndexOf("$CO") != -1) && (strTemp.IndexOf("$Oper") != -1))
-                        ctlModel = true;
+                        controlPoint = true;
 
                     IndexOfToStVal(strTemp, "$valWTr$posVal", resultListA);
                     IndexOfToStVal(strTemp, "$valWTr$transInd", resultListA);
@@ -2484,7 +2482,7 @@ namespace SCLToPWSConvert
                         IndexOfToStVal(strTemp, "$t", resultListB);
 
                 }
-                makeParser(strData, strDeviceName, strStationName, strArea, statusList, analogList, resultListB, resultListA, ctlModel);
+                makeParser(strData, strDeviceName, strStationName, strArea, statusList, analogList, resultListB, resultListA, controlPoint);
                 return true;
             }
             #endregion
@@ -2492,7 +2490,7 @@ namespace SCLToPWSConvert
             private void makeParser(string strData, string strDeviceName, string strStationName, string strArea, List<string> sList, List<string> aList, List<string> addressB, List<string> addressA, bool controlPoint)
             {
                 // This flag limits ctlVal to one row per object.
-                bool canMakeCtlValue = false;
+                bool ctlValueMade = false;
                 foreach (string strTemp in addressA)
                 {
                     if (!string.IsNullOrEmpty(strTemp))
@@ -2514,7 +2512,7 @@ namespace SCLToPWSConvert
                         if (strTemp.IndexOf("valWTr$posVal") != -1)
                         {
                             CommonDef.DummyTap(20, ref strTemps);
-                            strTemps += getAtrributeTypeToPWSDataItemType(0);
+                            strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                             strTemps += ";";
                             strTemps += getBasicTypeToPWSType(keyType);
@@ -2537,7 +2535,7 @@ namespace SCLToPWSConvert
                         else if (keyName.IndexOf("valWTr$transInd") != -1)
                         {
                             CommonDef.DummyTap(20, ref strTemps);
-                            strTemps += getAtrributeTypeToPWSDataItemType(2);
+                            strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
 
                             strTemps += ";";
                             strTemps += getBasicTypeToPWSType(keyType);
@@ -2552,7 +2550,7 @@ namespace SCLToPWSConvert
 
                         else if (keyName.IndexOf("$ctlVal") != -1)
                         {
-                            if (canMakeCtlValue == false)
+                            if (ctlValueMade == false)
                             {
                                 if (controlPoint == true)
                                 {
@@ -2569,7 +2567,7 @@ namespace SCLToPWSConvert
                                     strCtlVal = strCtlVal.Replace(".", "$CO$");
 
                                     CommonDef.DummyTap(20, ref strTemps);
-                                    strTemps += getAtrributeTypeToPWSDataItemType(2);
+                                    strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                                     strTemps += ";";
                                     strTemps += getBasicTypeToPWSType(keyType);
                                     CommonDef.DummyTap(1, ref strTemps);
@@ -2578,7 +2576,7 @@ namespace SCLToPWSConvert
                                     strTemps += strCtlVal;
                                     CommonDef.DummyTap(56, ref strTemps);
                                     aList.Add(strTemps);
-                                    canMakeCtlValue = true;
+                                    ctlValueMade = true;
                                 }
                             }
                         }
@@ -2747,7 +2745,7 @@ namespace SCLToPWSConvert
                         CommonDef.DummyTap(20, ref strTemps);
                         // Here the data item type is followed by a gap of 1, not by a plain
                         // separator as in the analog rows of other classes.
-                        strTemps += getAtrributeTypeToPWSDataItemType(2);
+                        strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                         CommonDef.DummyTap(1, ref strTemps);
                         strTemps += getBasicTypeToPWSType(keyType);
                         CommonDef.DummyTap(1, ref strTemps);
@@ -2854,7 +2852,7 @@ namespace SCLToPWSConvert
                         //possible setting point
 
                         CommonDef.DummyTap(20, ref strTemps);
-                        strTemps += getAtrributeTypeToPWSDataItemType(2);
+                        strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                         CommonDef.DummyTap(1, ref strTemps);
                         strTemps += getBasicTypeToPWSType(keyType);
                         CommonDef.DummyTap(1, ref strTemps);
@@ -2996,7 +2994,7 @@ namespace SCLToPWSConvert
                             SetUnits(Instancedic, ref strTempSplit, "units");
 
                             CommonDef.DummyTap(5, ref strTempSplit);
-                            strTempSplit += getAtrributeTypeToPWSDataItemType(0);
+                            strTempSplit += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                             strTempSplit += ";";
                             strTempSplit += getBasicTypeToPWSType(keyType);
@@ -3034,7 +3032,7 @@ namespace SCLToPWSConvert
                         {
 
                             CommonDef.DummyTap(20, ref strTempSplit);
-                            strTempSplit += getAtrributeTypeToPWSDataItemType(0);
+                            strTempSplit += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                             strTempSplit += ";";
                             strTempSplit += getBasicTypeToPWSType(keyType);
@@ -3248,21 +3246,21 @@ namespace SCLToPWSConvert
                 //attribute data
                 reflectionStruct(tn.Nodes[0], customReflection);
 
-                string type = null;
+                string fc = null;
                 string bType = null;
                 List<string> current = new List<string>();
                 foreach (KeyValuePair<string, Object> Pair in customReflection)
                 {
                     //cdc really data get from tDA Class
-                    string temp = Pair.Value.GetType().ToString();
+                    string typeName = Pair.Value.GetType().ToString();
                     // The type is matched by its full name as text, so only the 1.4 schema classes
                     // are recognised here.
-                    if (temp == "IEC61850_SCL_1_4.tDA")
+                    if (typeName == "IEC61850_SCL_1_4.tDA")
                     {
                         IEC61850_SCL_1_4.tDA da = (IEC61850_SCL_1_4.tDA)Pair.Value;
                         // The functional constraint is set only from a tDA. A tBDA keeps the fc of
                         // the last tDA read, which is the struct it belongs to.
-                        type = da.fc.ToString();
+                        fc = da.fc.ToString();
 
                         // For an enumeration, the named enum type is kept instead of "Enum", so
                         // the state names can be looked up by it.
@@ -3275,7 +3273,7 @@ namespace SCLToPWSConvert
                             bType = da.type.ToString();
                         }
                     }
-                    else if (temp == "IEC61850_SCL_1_4.tBDA")
+                    else if (typeName == "IEC61850_SCL_1_4.tBDA")
                     {
                         IEC61850_SCL_1_4.tBDA da = (IEC61850_SCL_1_4.tBDA)Pair.Value;
 
@@ -3292,7 +3290,7 @@ namespace SCLToPWSConvert
                     string[] treeName = Pair.Key.Split('\\');
                     // The entry becomes "owner$fc$" followed by each path segment from index 5 on,
                     // joined by '$', then "/type". The tree path must have at least five segments.
-                    string strTemp = String.Format("{0}${1}", treeName[4], type);///Location/Physical/FC/Rearrange
+                    string strTemp = String.Format("{0}${1}", treeName[4], fc);///Location/Physical/FC/Rearrange
                     for (int i = 5; i < treeName.Length; i++)
                     {
                         strTemp += "$";
@@ -3348,13 +3346,13 @@ namespace SCLToPWSConvert
             /// </summary>
             private bool isAnalog(string address)
             {
-                bool retVal = false, retVal2 = false;
-                if (address.IndexOf("$MX$") != -1 || address.IndexOf("$ST$") != -1 || address.IndexOf("$CF$") != -1) retVal = true;
+                bool analog = false, notenum = false;
+                if (address.IndexOf("$MX$") != -1 || address.IndexOf("$ST$") != -1 || address.IndexOf("$CF$") != -1) analog = true;
                 // Enumerations are never analog, so an enumerated MX value is dropped.
-                if (address.IndexOf("Enum") == -1) retVal2 = true;
+                if (address.IndexOf("Enum") == -1) notenum = true;
 
 
-                return retVal & retVal2;
+                return analog & notenum;
             }
 
             /// <summary>
@@ -3453,7 +3451,7 @@ namespace SCLToPWSConvert
                         if (keyName.IndexOf("$CF$") != -1)
                         {
                             CommonDef.DummyTap(20, ref strTemps);
-                            strTemps += getAtrributeTypeToPWSDataItemType(2);
+                            strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                             strTemps += ";";
                             strTemps += getBasicTypeToPWSType(keyType);
                             CommonDef.DummyTap(1, ref strTemps);
@@ -3466,7 +3464,7 @@ namespace SCLToPWSConvert
                         else
                         {
                             CommonDef.DummyTap(20, ref strTemps);
-                            strTemps += getAtrributeTypeToPWSDataItemType(0);
+                            strTemps += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                             strTemps += ";";
                             strTemps += getBasicTypeToPWSType(keyType);
                             CommonDef.DummyTap(1, ref strTemps);
@@ -3554,7 +3552,7 @@ namespace SCLToPWSConvert
                         SetUnits(Instancedic, ref strTempSplit, "units");
 
                         CommonDef.DummyTap(5, ref strTempSplit);
-                        strTempSplit += getAtrributeTypeToPWSDataItemType(0);
+                        strTempSplit += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
 
                         strTempSplit += ";";
                         strTempSplit += getBasicTypeToPWSType(keyType);
@@ -3708,7 +3706,7 @@ namespace SCLToPWSConvert
                         else
                         {
                             CommonDef.DummyTap(20, ref strTempSplit);
-                            strTempSplit += getAtrributeTypeToPWSDataItemType(2);
+                            strTempSplit += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                             strTempSplit += ";";
                             strTempSplit += getBasicTypeToPWSType(keyType);
                             CommonDef.DummyTap(1, ref strTempSplit);
