@@ -1742,7 +1742,7 @@ namespace SCLToPWSConvert
             {
                 // version picks the schema classes. 0 reads the 1.4 classes and 1 the 2.0 classes,
                 // and any other value adds no rows.
-                if (SCLObject.Instance.version == 0)
+                if (SCLObject.Instance.version == (int)SCLObject.Version.SCL_1_4)
                 {
                     IEC61850_SCL_1_4.tBaseElement[] ar = (IEC61850_SCL_1_4.tBaseElement[])obj;
                     foreach (var item in ar)
@@ -1780,7 +1780,7 @@ namespace SCLToPWSConvert
                         break;
                     }
                 }
-                else if (SCLObject.Instance.version == 1)
+                else if (SCLObject.Instance.version == (int)SCLObject.Version.SCL_2_0)
                 {
                     IEC61850_SCL_2_0.tBaseElement[] ar = (IEC61850_SCL_2_0.tBaseElement[])obj;
                     foreach (var item in ar)
