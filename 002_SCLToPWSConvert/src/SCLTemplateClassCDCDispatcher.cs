@@ -67,7 +67,6 @@ namespace SCLToPWSConvert
             {
                 if (addressList.Count <= 0) return;
                 string[] strTempSpit = strData.Split(';');
-                string strDoAddress = addressList[0].Split('/')[0];
                 string strValueType = addressList[0].Split('/')[1];
 
                 string strTemp;
@@ -138,7 +137,6 @@ namespace SCLToPWSConvert
             {
                 if (addressList.Count <= 0) return;
                 string[] strTempSpit = strData.Split(';');
-                string strDoAddress = addressList[0].Split('/')[0];
                 string strValueType = addressList[0].Split('/')[1];
 
                 string strTemp;
@@ -154,7 +152,7 @@ namespace SCLToPWSConvert
                 CommonDef.DummyTap(14, ref strTemp);
                 strTemp += getBasicTypeToPWSType(strValueType);
                 CommonDef.DummyTap(2, ref strTemp);
-                strTemp += getAtrributeTypeToPWSDataConverType(2);
+                strTemp += getAtrributeTypeToPWSDataConverType((int)DataConvertType.DualBit_First_bit_on);
                 strTemp += ";";
                 strTemp += getAtrributeTypeToPWSUserConvertType(strValueType);
                 strTemp += ";";
@@ -229,7 +227,7 @@ namespace SCLToPWSConvert
                 else
                 {
                     CommonDef.DummyTap(20, ref strTemp);
-                    strTemp += getAtrributeTypeToPWSDataItemType(0);
+                    strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                     strTemp += ";";
                     strTemp += getBasicTypeToPWSType(strValueType);
                     CommonDef.DummyTap(2, ref strTemp);
@@ -505,7 +503,7 @@ namespace SCLToPWSConvert
                         if (IsAnalog(strDataAttName))
                         {
                             CommonDef.DummyTap(20, ref strTemp1);
-                            strTemp1 += getAtrributeTypeToPWSDataItemType(0);
+                            strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                             strTemp1 += ";";
                             strTemp1 += getBasicTypeToPWSType(strValueType);
                             CommonDef.DummyTap(2, ref strTemp1);
@@ -640,7 +638,7 @@ namespace SCLToPWSConvert
                         CommonDef.DummyTap(14, ref strTemp);//base Count
                         SetUnits(insDic, ref strTemp, "units");
                         CommonDef.DummyTap(5, ref strTemp);
-                        strTemp += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp);
@@ -664,7 +662,7 @@ namespace SCLToPWSConvert
                         CommonDef.DummyTap(14, ref strTemp);//base Count
                         SetUnits(insDic, ref strTemp, "units");
                         CommonDef.DummyTap(5, ref strTemp);
-                        strTemp += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp);
@@ -676,7 +674,7 @@ namespace SCLToPWSConvert
                     else if (strAddress.IndexOf("frTm") != -1)
                     {
                         CommonDef.DummyTap(20, ref strTemp);//base Count
-                        strTemp += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp);
@@ -687,7 +685,7 @@ namespace SCLToPWSConvert
                     else if (strAddress.IndexOf("pulsQty") != -1 || strAddress.IndexOf("strTm") != -1 || strAddress.IndexOf("frPd") != -1)
                     {
                         CommonDef.DummyTap(20, ref strTemp);//base Count
-                        strTemp += getAtrributeTypeToPWSDataItemType(2);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp);
@@ -859,7 +857,7 @@ namespace SCLToPWSConvert
                     SetUnits(Instancedic, ref strTemp, "units");
                     CommonDef.DummyTap(5, ref strTemp);
 
-                    strTemp += getAtrributeTypeToPWSDataItemType(0);
+                    strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                     strTemp += ";";
                     strTemp += getBasicTypeToPWSType(strValueType);
                     CommonDef.DummyTap(2, ref strTemp);
@@ -1304,7 +1302,7 @@ namespace SCLToPWSConvert
                     else //"DataValue"
                     {
                         CommonDef.DummyTap(20, ref strTemp1);//base Count
-                        strTemp1 += getAtrributeTypeToPWSDataItemType(2);
+                        strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                         strTemp1 += ";";
                         strTemp1 += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp1);
@@ -1455,7 +1453,7 @@ namespace SCLToPWSConvert
                         else
                         {
                             CommonDef.DummyTap(20, ref strTemp1);
-                            strTemp1 += getAtrributeTypeToPWSDataItemType(0);
+                            strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                             strTemp1 += ";";
                             strTemp1 += getBasicTypeToPWSType(strValueType);
                             CommonDef.DummyTap(2, ref strTemp1);
@@ -1553,7 +1551,7 @@ namespace SCLToPWSConvert
                     else if (strAddress.IndexOf("valWTr$posVal") != -1)
                     {
                         CommonDef.DummyTap(20, ref strTemp1);
-                        strTemp1 += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                         strTemp1 += ";";
                         strTemp1 += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp1);
@@ -1574,7 +1572,7 @@ namespace SCLToPWSConvert
                     else if (strAddress.IndexOf("valWTr$transInd") != -1)
                     {
                         CommonDef.DummyTap(20, ref strTemp1);
-                        strTemp1 += getAtrributeTypeToPWSDataItemType(2);
+                        strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                         strTemp1 += ";";
                         strTemp1 += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp1);
@@ -1654,7 +1652,7 @@ namespace SCLToPWSConvert
                     if (strDataAttName.IndexOf("valWTr$posVal") != -1)
                     {
                         CommonDef.DummyTap(20, ref strTemp1);
-                        strTemp1 += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                         strTemp1 += ";";
                         strTemp1 += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp1);
@@ -1675,7 +1673,7 @@ namespace SCLToPWSConvert
                     else if (strAddress.IndexOf("valWTr$transInd") != -1)
                     {
                         CommonDef.DummyTap(20, ref strTemp1);
-                        strTemp1 += getAtrributeTypeToPWSDataItemType(2);
+                        strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                         strTemp1 += ";";
                         strTemp1 += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp1);
@@ -1793,7 +1791,7 @@ namespace SCLToPWSConvert
                     string strTemp1 = setBasicTemplateCommon(strTemp[0], indexToName(strAddress), strDeviceProfile);
 
                     CommonDef.DummyTap(20, ref strTemp1);
-                    strTemp1 += getAtrributeTypeToPWSDataItemType(2);
+                    strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                     CommonDef.DummyTap(1, ref strTemp1);//refVal type
                     strTemp1 += getBasicTypeToPWSType(strValueType);
                     CommonDef.DummyTap(2, ref strTemp1);
@@ -1877,7 +1875,7 @@ namespace SCLToPWSConvert
                     string strTemp1 = setBasicTemplateCommon(strTemp[0], indexToName(strAddress), strDeviceProfile);
 
                     CommonDef.DummyTap(20, ref strTemp1);
-                    strTemp1 += getAtrributeTypeToPWSDataItemType(2);
+                    strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                     CommonDef.DummyTap(1, ref strTemp1);//refVal type
                     strTemp1 += getBasicTypeToPWSType(strValueType);
                     CommonDef.DummyTap(2, ref strTemp1);
@@ -1994,7 +1992,7 @@ namespace SCLToPWSConvert
                         SetUnits(Instancedic, ref strTemp, "units");
                         CommonDef.DummyTap(5, ref strTemp);
 
-                        strTemp += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp);
@@ -2035,7 +2033,7 @@ namespace SCLToPWSConvert
                     else
                     {
                         CommonDef.DummyTap(20, ref strTemp);
-                        strTemp += getAtrributeTypeToPWSDataItemType(0);
+                        strTemp += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                         strTemp += ";";
                         strTemp += getBasicTypeToPWSType(strValueType);
                         CommonDef.DummyTap(2, ref strTemp);
@@ -2186,19 +2184,19 @@ namespace SCLToPWSConvert
                     string vtype = kvp.Value.GetType().ToString();
                     if (vtype == "IEC61850_SCL_1_4.tDA")
                     {
-                        tDA objNode = (tDA)kvp.Value;
-                        fc = objNode.fc.ToString();
+                        tDA da = (tDA)kvp.Value;
+                        fc = da.fc.ToString();
                         // For an Enum attribute, the enumeration type id is used in place of the
                         // basic type. The row type then carries the enum name rather than the word
                         // "Enum".
-                        if (objNode.bType.ToString() != "Enum") { bType = objNode.bType.ToString(); }
-                        else { bType = objNode.type.ToString(); }
+                        if (da.bType.ToString() != "Enum") { bType = da.bType.ToString(); }
+                        else { bType = da.type.ToString(); }
                     }
                     else if (vtype == "IEC61850_SCL_1_4.tBDA")
                     {
-                        tBDA objNode_1 = (tBDA)kvp.Value;
-                        if (objNode_1.bType.ToString() != "Enum") { bType = objNode_1.bType.ToString(); }
-                        else { bType = objNode_1.type.ToString(); }
+                        tBDA bda = (tBDA)kvp.Value;
+                        if (bda.bType.ToString() != "Enum") { bType = bda.bType.ToString(); }
+                        else { bType = bda.type.ToString(); }
                     }
 
                     // Path segments 0 to 3 are dropped. Segment 4 is followed by the functional
@@ -2374,7 +2372,7 @@ namespace SCLToPWSConvert
                         if (strAddress.IndexOf("$CF$") != -1)
                         {
                             CommonDef.DummyTap(20, ref strTemp1);
-                            strTemp1 += getAtrributeTypeToPWSDataItemType(2);
+                            strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.SetPoint);
                             strTemp1 += ";";
                             strTemp1 += getBasicTypeToPWSType(strValueType);
                             CommonDef.DummyTap(2, ref strTemp1);
@@ -2385,7 +2383,7 @@ namespace SCLToPWSConvert
                         else
                         {
                             CommonDef.DummyTap(20, ref strTemp1);
-                            strTemp1 += getAtrributeTypeToPWSDataItemType(0);
+                            strTemp1 += getAtrributeTypeToPWSDataItemType((int)DataItemType.Analog);
                             strTemp1 += ";";
                             strTemp1 += getBasicTypeToPWSType(strValueType);
                             CommonDef.DummyTap(2, ref strTemp1);
