@@ -67,13 +67,13 @@ namespace SCLToPWSConvert
 
         public override TreeNode headerTreeView()
         {
-            TreeNode listViewItem;
+            TreeNode headerItem;
 
 
-            listViewItem = new TreeNode(String.Format("{0}", "Header"));
-            listViewItem.Tag = scl.Header;
+            headerItem = new TreeNode(String.Format("{0}", "Header"));
+            headerItem.Tag = scl.Header;
 
-            return listViewItem;
+            return headerItem;
         }
 
         public override TreeNode communicationTreeView()
@@ -205,19 +205,19 @@ namespace SCLToPWSConvert
             inTreeNodem.Nodes.Add(new TreeNode(string.Format("{0}", "Data Sets")));
             if (ln.DataSet != null)
             {
-                AddDataSetToTree(ln.DataSet, (TreeNode)inTreeNodem.Nodes[0]);
+                AddDataSetToTree(ln.DataSet, inTreeNodem.Nodes[0]);
             }
 
             inTreeNodem.Nodes.Add(new TreeNode(string.Format("{0}", "Report Control")));
             if (ln.ReportControl != null)
             {
-                AddReportControlToTree(ln.ReportControl, (TreeNode)inTreeNodem.Nodes[1]);
+                AddReportControlToTree(ln.ReportControl, inTreeNodem.Nodes[1]);
             }
 
             inTreeNodem.Nodes.Add(new TreeNode(string.Format("{0}", "Settings Control")));
             if (ln.SettingControl != null)
             {
-                AddSettingControlToTree(ln.SettingControl, (TreeNode)inTreeNodem.Nodes[2]);
+                AddSettingControlToTree(ln.SettingControl, inTreeNodem.Nodes[2]);
             }
 
             // LN0 children are always "Data Sets" (0), "Report Control" (1) and "Settings Control"
@@ -229,8 +229,8 @@ namespace SCLToPWSConvert
             tDO[] dos = (tDO[])LDevice_LnTypeToTDO(ln.lnType);
             for (int index = beginIndex; index < dos.Length + beginIndex; index++)
             {
-                AddTreeNode(String.Format("{0}", dos[index - beginIndex].name), inTreeNodem, (object)dos[index - beginIndex]);
-                AddDOTypeNodeToTree(dos[index - beginIndex].type, (TreeNode)inTreeNodem.Nodes[index]);
+                AddTreeNode(String.Format("{0}", dos[index - beginIndex].name), inTreeNodem, dos[index - beginIndex]);
+                AddDOTypeNodeToTree(dos[index - beginIndex].type, inTreeNodem.Nodes[index]);
 
                 if (ln.DOI != null)
                     setNodeTreeToValue(ln.DOI, inTreeNodem.Nodes[index]);
@@ -258,7 +258,7 @@ namespace SCLToPWSConvert
                         tDA da = (tDA)tbaseitem;
                         if (da != null)
                         {
-                            TreeNode tn = AddTreeNode(String.Format("{0}", da.name), inTreeNodem, (object)da);
+                            TreeNode tn = AddTreeNode(String.Format("{0}", da.name), inTreeNodem, da);
                             if (tn.Tag is tDA)
                             {
                                 // Seeds the editable userValue with the first template value.
@@ -280,10 +280,10 @@ namespace SCLToPWSConvert
                 {
                     try
                     {
-                        tDO da = (tDO)tbaseitem;
-                        if (da != null)
+                        tDO tdo = (tDO)tbaseitem;
+                        if (tdo != null)
                         {
-                            TreeNode tn = AddTreeNode(String.Format("{0}", da.name), inTreeNodem, (object)da);
+                            AddTreeNode(String.Format("{0}", tdo.name), inTreeNodem, tdo);
                         }
                     }
                     catch (Exception ex)
@@ -298,7 +298,7 @@ namespace SCLToPWSConvert
                         tSDO sdo = (tSDO)tbaseitem;
                         if (sdo != null)
                         {
-                            TreeNode tn = AddTreeNode(String.Format("{0}", sdo.name), inTreeNodem, (object)sdo);
+                            AddTreeNode(String.Format("{0}", sdo.name), inTreeNodem, sdo);
                             // An SDO refers to another DOType, which is expanded recursively under
                             // the SDO's own node.
                             AddDOTypeNodeToTree(sdo.type, inTreeNodem.Nodes[index]);
@@ -321,13 +321,13 @@ namespace SCLToPWSConvert
             inTreeNodem.Nodes.Add(new TreeNode(string.Format("{0}", "Data Sets")));
             if (ln.DataSet != null)
             {
-                AddDataSetToTree(ln.DataSet, (TreeNode)inTreeNodem.Nodes[0]);
+                AddDataSetToTree(ln.DataSet, inTreeNodem.Nodes[0]);
             }
 
             inTreeNodem.Nodes.Add(new TreeNode(string.Format("{0}", "Report Control")));
             if (ln.ReportControl != null)
             {
-                AddReportControlToTree(ln.ReportControl, (TreeNode)inTreeNodem.Nodes[1]);
+                AddReportControlToTree(ln.ReportControl, inTreeNodem.Nodes[1]);
             }
 
             // Ordinary logical nodes have no settings-control node, so their data objects start at
@@ -336,8 +336,8 @@ namespace SCLToPWSConvert
             tDO[] dos = (tDO[])LDevice_LnTypeToTDO(ln.lnType);
             for (int index = beginIndex; index < dos.Length + beginIndex; index++)
             {
-                AddTreeNode(String.Format("{0}", dos[index - beginIndex].name), inTreeNodem, (object)dos[index - beginIndex]);
-                AddDOTypeNodeToTree(dos[index - beginIndex].type, (TreeNode)inTreeNodem.Nodes[index]);
+                AddTreeNode(String.Format("{0}", dos[index - beginIndex].name), inTreeNodem, dos[index - beginIndex]);
+                AddDOTypeNodeToTree(dos[index - beginIndex].type, inTreeNodem.Nodes[index]);
 
                 if (ln.DOI != null)
                     setNodeTreeToValue(ln.DOI, inTreeNodem.Nodes[index]);
@@ -353,9 +353,9 @@ namespace SCLToPWSConvert
             int addIndex = 0;
             foreach (tDataSet dataSet in dataSets)
             {
-                AddRefTreeNode(String.Format("{0}", dataSet.name), inTree, (Object)dataSet);
+                AddRefTreeNode(String.Format("{0}", dataSet.name), inTree, dataSet);
 
-                TreeNode parentTreeNode = (TreeNode)inTree.Nodes[addIndex];
+                TreeNode parentTreeNode = inTree.Nodes[addIndex];
                 foreach (tFCDA fcda in dataSet.FCDA)
                 {
                     // Five levels up from "Data Sets" (logical node, device, server, access point,
@@ -363,7 +363,7 @@ namespace SCLToPWSConvert
                     // ldInst "LD0", lnClass "LLN0" and doName "Mod" give "IED1LD0/LLN0.Mod".
                     string parentName = inTree.Parent.Parent.Parent.Parent.Parent.Text;
 
-                    AddRefTreeNode(String.Format("{0}{1}/{2}{3}{4}.{5}", parentName, fcda.ldInst, fcda.prefix, fcda.lnClass, fcda.lnInst, fcda.doName), parentTreeNode, (Object)fcda);
+                    AddRefTreeNode(String.Format("{0}{1}/{2}{3}{4}.{5}", parentName, fcda.ldInst, fcda.prefix, fcda.lnClass, fcda.lnInst, fcda.doName), parentTreeNode, fcda);
                 }
 
                 addIndex++;
@@ -374,17 +374,17 @@ namespace SCLToPWSConvert
         {
             foreach (tReportControl rControl in rControls)
             {
-                TreeNode treeRcontrol = AddRefTreeNode(String.Format("{0}", rControl.name), inTree, (Object)rControl);
+                TreeNode treeRcontrol = AddRefTreeNode(String.Format("{0}", rControl.name), inTree, rControl);
                 if (rControl.RptEnabled != null)
                 {
-                    AddRefTreeNode(String.Format("{0}", "RptEnabled"), treeRcontrol, (Object)rControl.RptEnabled);
+                    AddRefTreeNode(String.Format("{0}", "RptEnabled"), treeRcontrol, rControl.RptEnabled);
                 }
             }
         }
 
         private void AddSettingControlToTree(tSettingControl sControl, TreeNode inTree)
         {
-            AddRefTreeNode(String.Format("{0}", "SGCB"), inTree, (Object)sControl);
+            AddRefTreeNode(String.Format("{0}", "SGCB"), inTree, sControl);
         }
 
         /// <summary>
@@ -401,8 +401,7 @@ namespace SCLToPWSConvert
                 }
                 else
                 {
-                    object[] res = lType.DO;
-                    return res;
+                    return lType.DO;
                 }
             }
             return null;
@@ -419,8 +418,7 @@ namespace SCLToPWSConvert
                 }
                 else
                 {
-                    object[] res = lType.Items;
-                    return res;
+                    return lType.Items;
                 }
             }
             return null;
@@ -441,12 +439,12 @@ namespace SCLToPWSConvert
             if (bDAs == null)
                 return;
 
-            TreeNode trNodeTemp = (TreeNode)inTreeNodem.Nodes[index];
+            TreeNode trNodeTemp = inTreeNodem.Nodes[index];
 
             int indexTemp = 0;
             foreach (tBDA tbaTemp in bDAs)
             {
-                TreeNode tnTemp = AddTreeNode(String.Format("{0}", tbaTemp.name), trNodeTemp, (object)tbaTemp);
+                TreeNode tnTemp = AddTreeNode(String.Format("{0}", tbaTemp.name), trNodeTemp, tbaTemp);
                 if (tbaTemp.Val != null)
                 {
                     if (tnTemp.Tag is tBDA)
@@ -474,8 +472,7 @@ namespace SCLToPWSConvert
                 }
                 else
                 {
-                    object[] res = lType.BDA;
-                    return res;
+                    return lType.BDA;
                 }
             }
             return null;
@@ -726,12 +723,12 @@ namespace SCLToPWSConvert
 
             if (ln.DataSet != null)
             {
-                DataSetMemory(ln.DataSet, (TreeNode)inTreeNodem.Nodes[0], ref datapoint.node_DataSetList);
+                DataSetMemory(ln.DataSet, inTreeNodem.Nodes[0], ref datapoint.node_DataSetList);
             }
 
             if (ln.ReportControl != null)
             {
-                ReportControlMemory(ln.ReportControl, (TreeNode)inTreeNodem.Nodes[1], ref datapoint.node_ReportControlList);
+                ReportControlMemory(ln.ReportControl, inTreeNodem.Nodes[1], ref datapoint.node_ReportControlList);
             }
             int beginIndex = 2;
             IEC61850_SCL_1_4.tDO[] dos = (IEC61850_SCL_1_4.tDO[])LDevice_LnTypeToTDO(ln.lnType);
@@ -804,15 +801,14 @@ namespace SCLToPWSConvert
 
             if (ln.DataSet != null)
             {
-                DataSetMemory(ln.DataSet, (TreeNode)inTreeNodem.Nodes[0], ref datapoint.node_DataSetList);
+                DataSetMemory(ln.DataSet, inTreeNodem.Nodes[0], ref datapoint.node_DataSetList);
             }
 
             if (ln.ReportControl != null)
             {
-                ReportControlMemory(ln.ReportControl, (TreeNode)inTreeNodem.Nodes[1], ref datapoint.node_ReportControlList);
+                ReportControlMemory(ln.ReportControl, inTreeNodem.Nodes[1], ref datapoint.node_ReportControlList);
             }
 
-            tSettingControl controlTemp = ln.SettingControl;
             int beginIndex = 3;
             IEC61850_SCL_1_4.tDO[] dos = (IEC61850_SCL_1_4.tDO[])LDevice_LnTypeToTDO(ln.lnType);
             for (int index = 0; index < dos.Length; index++)
@@ -1237,12 +1233,12 @@ namespace SCLToPWSConvert
             }
 
 
-            tSubNetwork[] compares = scl.Communication.SubNetwork;
+            tSubNetwork[] subNetworks = scl.Communication.SubNetwork;
 
             Dictionary<string, string> tDicttemp = new Dictionary<string, string>();
             string subNetName = null;
             int subNetIndex = 0;
-            foreach (tSubNetwork subNet in compares)
+            foreach (tSubNetwork subNet in subNetworks)
             {
                 TreeNode subnet = subNetwork.Nodes[subNetIndex];
                 if (!IsChecked(subnet))
@@ -1596,40 +1592,40 @@ namespace SCLToPWSConvert
             sclSave.DataTypeTemplates = new tDataTypeTemplates();
             sclSave.DataTypeTemplates.LNodeType = new tLNodeType[lTypeDict.Count];
             //LNodeType(LTypeDict)
-            int count = 0;
+            int lnodeTypeIndex = 0;
             foreach (var item in lTypeDict)
             {
-                sclSave.DataTypeTemplates.LNodeType[count] = new tLNodeType();
-                sclSave.DataTypeTemplates.LNodeType[count] = item.Value;
-                count++;
+                sclSave.DataTypeTemplates.LNodeType[lnodeTypeIndex] = new tLNodeType();
+                sclSave.DataTypeTemplates.LNodeType[lnodeTypeIndex] = item.Value;
+                lnodeTypeIndex++;
             }
             //DOType(LDOTypeDict)
             sclSave.DataTypeTemplates.DOType = new tDOType[lDOTypeDict.Count];
-            int count1 = 0;
+            int doTypeIndex = 0;
             foreach (var item in lDOTypeDict)
             {
-                sclSave.DataTypeTemplates.DOType[count1] = new tDOType();
-                sclSave.DataTypeTemplates.DOType[count1] = item.Value;
-                count1++;
+                sclSave.DataTypeTemplates.DOType[doTypeIndex] = new tDOType();
+                sclSave.DataTypeTemplates.DOType[doTypeIndex] = item.Value;
+                doTypeIndex++;
             }
             //DAType(daTypeDict)
             sclSave.DataTypeTemplates.DAType = new tDAType[daTypeDict.Count];
-            int count2 = 0;
+            int daTypeIndex = 0;
             foreach (var item in daTypeDict)
             {
-                sclSave.DataTypeTemplates.DAType[count2] = new tDAType();
-                sclSave.DataTypeTemplates.DAType[count2] = item.Value;
-                count2++;
+                sclSave.DataTypeTemplates.DAType[daTypeIndex] = new tDAType();
+                sclSave.DataTypeTemplates.DAType[daTypeIndex] = item.Value;
+                daTypeIndex++;
             }
 
             //EnumType(enumtypeDict)
             sclSave.DataTypeTemplates.EnumType = new tEnumType[enumtypeDict.Count];
-            int count3 = 0;
+            int enumTypeIndex = 0;
             foreach (var item in enumtypeDict)
             {
-                sclSave.DataTypeTemplates.EnumType[count3] = new tEnumType();
-                sclSave.DataTypeTemplates.EnumType[count3] = item.Value;
-                count3++;
+                sclSave.DataTypeTemplates.EnumType[enumTypeIndex] = new tEnumType();
+                sclSave.DataTypeTemplates.EnumType[enumTypeIndex] = item.Value;
+                enumTypeIndex++;
             }
             
             string file = ICDPathName(name, m_filePath);
@@ -1686,7 +1682,7 @@ namespace SCLToPWSConvert
             XmlSerializer ser = new XmlSerializer(typeof(SCL));
             using (TextWriter w = new StreamWriter(file))
             {
-                ser.Serialize(w, (SCL)scl);
+                ser.Serialize(w, scl);
             }
         }
 
@@ -1846,13 +1842,13 @@ namespace SCLToPWSConvert
                         string typestring = item.GetType().ToString();
                         if (typestring == "IEC61850_SCL_1_4.tSDO")
                         {
-                            tSDO ida = (tSDO)item;
-                            if (ida.type != null)
+                            tSDO sdo = (tSDO)item;
+                            if (sdo.type != null)
                             {
-                                if (!LDAorSDOTypeDict.ContainsKey(ida.type))
+                                if (!LDAorSDOTypeDict.ContainsKey(sdo.type))
                                 {
-                                    LDAorSDOTypeDict.Add(ida.type, item);
-                                    InsertDOType(ida.type, LDOTypeDict, LDAorSDOTypeDict, EnumtypeDict, DATypeDict);
+                                    LDAorSDOTypeDict.Add(sdo.type, item);
+                                    InsertDOType(sdo.type, LDOTypeDict, LDAorSDOTypeDict, EnumtypeDict, DATypeDict);
                                 }
                             }
                         }
@@ -1861,15 +1857,15 @@ namespace SCLToPWSConvert
                         }
                         else
                         {
-                            tDA ida = (tDA)item;
-                            if (ida.type != null)
+                            tDA da = (tDA)item;
+                            if (da.type != null)
                             {
 
 
-                                if (!LDAorSDOTypeDict.ContainsKey(ida.type))
+                                if (!LDAorSDOTypeDict.ContainsKey(da.type))
                                 {
-                                    LDAorSDOTypeDict.Add(ida.type, item);
-                                    InsertEnumType(ida.type, EnumtypeDict, DATypeDict);
+                                    LDAorSDOTypeDict.Add(da.type, item);
+                                    InsertEnumType(da.type, EnumtypeDict, DATypeDict);
                                 }
                             }
                         }
@@ -1892,14 +1888,14 @@ namespace SCLToPWSConvert
 
             if (enumType == null)
             {
-                tDAType eda = (tDAType)LNodeType_DATypeTotDaType(daType);
+                tDAType dataAttributeType = (tDAType)LNodeType_DATypeTotDaType(daType);
 
-                if (eda == null)
+                if (dataAttributeType == null)
                     return;
-                if (DATypeDict.ContainsKey(eda.id))
+                if (DATypeDict.ContainsKey(dataAttributeType.id))
                     return;
 
-                DATypeDict.Add(eda.id, eda);
+                DATypeDict.Add(dataAttributeType.id, dataAttributeType);
 
 
                 tBDA[] bdas = (tBDA[])LNodeType_DATypeToBDA(daType);
@@ -1907,9 +1903,9 @@ namespace SCLToPWSConvert
                 if (bdas == null)
                     return;
 
-                foreach (tBDA itiss in bdas)
+                foreach (tBDA bda in bdas)
                 {
-                    string btype = itiss.type;
+                    string btype = bda.type;
                     if (btype != null)
                     {
                         InsertEnumType(btype, EnumtypeDict, DATypeDict);
@@ -1945,15 +1941,15 @@ namespace SCLToPWSConvert
         }
         public object LNodeType_DATypeTotDaType(string type)
         {
-            foreach (tDAType doType in scl.DataTypeTemplates.DAType)
+            foreach (tDAType daType in scl.DataTypeTemplates.DAType)
             {
-                if (doType.id != type)
+                if (daType.id != type)
                 {
                     continue;
                 }
                 else
                 {
-                    return doType;
+                    return daType;
                 }
             }
             return null;
@@ -1970,8 +1966,7 @@ namespace SCLToPWSConvert
                 }
                 else
                 {
-                    object[] enumvals = enumType.EnumVal;
-                    return enumvals;
+                    return enumType.EnumVal;
                 }
             }
             return null;
@@ -1989,12 +1984,12 @@ namespace SCLToPWSConvert
             tAccessPoint tAccess = (tAccessPoint)treeDict["IEC61850_SCL_1_4.tAccessPoint"];
             tServer tSer = (tServer)treeDict["IEC61850_SCL_1_4.tServer"];
             tLDevice lDevice = (tLDevice)treeDict["IEC61850_SCL_1_4.tLDevice"];
-            tLN0 tlnDoi = null;
-            tLN tlnDoi1 = null;
+            tLN0 ln0 = null;
+            tLN ln = null;
             if (treeDict.ContainsKey("IEC61850_SCL_1_4.LN0"))
-                tlnDoi = (tLN0)treeDict["IEC61850_SCL_1_4.LN0"];
+                ln0 = (tLN0)treeDict["IEC61850_SCL_1_4.LN0"];
             else
-                tlnDoi1 = (tLN)treeDict["IEC61850_SCL_1_4.tLN"];
+                ln = (tLN)treeDict["IEC61850_SCL_1_4.tLN"];
 
             tDO tDO = (tDO)treeDict["IEC61850_SCL_1_4.tDO"];
             tDOI[] dois = null;
@@ -2008,7 +2003,7 @@ namespace SCLToPWSConvert
                 tAccess.name,
                 null,
                 lDevice.inst,
-                tlnDoi != null ? tlnDoi.lnClass : string.Format("{0}{1}{2}", tlnDoi1.prefix, tlnDoi1.lnClass, string.Format("{0}", tlnDoi1.inst))
+                ln0 != null ? ln0.lnClass : string.Format("{0}{1}{2}", ln.prefix, ln.lnClass, string.Format("{0}", ln.inst))
                 );
             int index = objectList.Count - 1;
             tDOI tdoiObject = (tDOI)objectList[index];
@@ -2025,7 +2020,7 @@ namespace SCLToPWSConvert
                         tAccess.name,
                         null,
                         lDevice.inst,
-                        tlnDoi != null ? tlnDoi.lnClass : string.Format("{0}{1}{2}", tlnDoi1.prefix, tlnDoi1.lnClass, string.Format("{0}", tlnDoi1.inst)), 
+                        ln0 != null ? ln0.lnClass : string.Format("{0}{1}{2}", ln.prefix, ln.lnClass, string.Format("{0}", ln.inst)), 
                         dois);
                     extObject = dois[dois.Length - 1];
                 }
@@ -2208,16 +2203,15 @@ namespace SCLToPWSConvert
             }
             else           // SDI
             {
-                tSDI tsides = (tSDI)obj;
-                tDAI tTdai = new tDAI();
+                tSDI sdi = (tSDI)obj;
 
-                tUnNaming[] sItems = tsides.Items ?? new tUnNaming[0];
-                tsides.Items = new tUnNaming[sItems.Length + 1];
+                tUnNaming[] sItems = sdi.Items ?? new tUnNaming[0];
+                sdi.Items = new tUnNaming[sItems.Length + 1];
                 for (int count = 0; count < sItems.Length; count++)
                 {
-                    tsides.Items[count] = sItems[count];
+                    sdi.Items[count] = sItems[count];
                 }
-                tsides.Items[tsides.Items.Length - 1] = _dai;
+                sdi.Items[sdi.Items.Length - 1] = _dai;
             }
 
         }
@@ -2435,7 +2429,6 @@ namespace SCLToPWSConvert
                     continue;
                 else
                 {
-                    string sss = doi.GetType().ToString();
                     if (doi.Items != null)
                         setDOIToPropertyGrid(doi, inTreeNodem);
                 }
